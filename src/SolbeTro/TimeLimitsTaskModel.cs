@@ -1,0 +1,176 @@
+using CustomET;
+using Slash.Unity.DataBind.Core.Presentation;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace SolbeTro
+{
+    /// <summary>
+    /// Builds the item and award contexts from config and stored state and pushes them into the
+    /// shared panel context.
+    /// </summary>
+    public class TimeLimitsTaskModel : Singleton<TimeLimitsTaskModel>
+    {
+        public void Init()
+        {
+            GetContext();
+        }
+
+        public void GetContext()
+        {
+            Dictionary<int, Dictionary<string, string>> dic = Singleton<DBMgr>.Instance.GetConfigDic("TimeLimitsTask");
+            Dictionary<int, string> stateDic = Singleton<DBMgr>.Instance.GetPublicInfoDict("TimeLimitsTaskCurState");
+            List<TimeLimitsTaskItemContext> ItemList = new List<TimeLimitsTaskItemContext>();
+            List<TimeLimitsAwardContext> AwardList = new List<TimeLimitsAwardContext>();
+            List<int> indexList = new List<int>();
+
+            // Tabs are built in the key order of the stored state dictionary, and each key must
+            // also exist in both config tables.
+            foreach (var kv in stateDic.Keys)
+            {
+                indexList.Add(kv);
+            }
+
+            foreach (var index in indexList)
+            {
+                var dic1 = dic[index];
+                var dic2 = Singleton<ConfigData>.Instance.TimeLimitsInfo[index];
+
+                TimeLimitsTaskItemContext itemContext = new TimeLimitsTaskItemContext();
+                itemContext.id = ExtensionTool.ToInt(dic1["Id"]);
+                itemContext.taskId = ExtensionTool.ToInt(dic1["TaskId"]);
+                itemContext.award1 = GetAwardContext(dic1["reward_1"]);
+                itemContext.award2 = GetAwardContext(dic1["reward_2"]);
+                itemContext.award3 = GetAwardContext(dic1["reward_3"]);
+                // Stored state is looked up by the config row's Id, which is assumed to equal the
+                // state key.
+                itemContext.timeLimitsTaskState = (TimeLimitsTaskState)ExtensionTool.ToInt(stateDic[itemContext.id]);
+                itemContext.taskDesc = dic2["Dec"];
+                itemContext.taskTaget = ExtensionTool.ToInt(dic2["Target"]);
+                ItemList.Add(itemContext);
+
+                TimeLimitsAwardContext awardContext = new TimeLimitsAwardContext();
+                awardContext.award1 = GetAwards(dic1["reward_1"]);
+                awardContext.award2 = GetAwards(dic1["reward_2"]);
+                awardContext.award3 = GetAwards(dic1["reward_3"]);
+                AwardList.Add(awardContext);
+            }
+
+            //处理Item
+            if (MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Items.Count == 0)
+            {
+                MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Items.Clear();
+                foreach (var item in ItemList)
+                {
+                    MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Items.Add(item);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < ItemList.Count; i++)
+                {
+                    TimeLimitsTaskItemContext newItem = ItemList[i];
+                    TimeLimitsTaskItemContext.Replace(MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Items[i], newItem);
+                }
+            }
+
+            //处理奖励
+            if (MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Awards.Count == 0)
+            {
+                MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Awards.Clear();
+                foreach (var award in AwardList)
+                {
+                    MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Awards.Add(award);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < AwardList.Count; i++)
+                {
+                    TimeLimitsAwardContext award = AwardList[i];
+                    TimeLimitsAwardContext.ReplaceAward(MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Awards[i], award);
+                }
+            }
+        }
+
+        /// <param name="content">ID，数量，图标[1|1|1]</param>
+        public static TimeLimitsAwardItemContext GetAwardContext(string content, char split = '|')
+        {
+            var dic2 = Singleton<ConfigData>.Instance.ItemConfig;
+            string[] listStr = content.Split(split);
+            TimeLimitsAwardItemContext awardItemContext = new TimeLimitsAwardItemContext();
+            awardItemContext.id = listStr[0];
+            awardItemContext.count = ExtensionTool.ToInt(listStr[1]);
+            awardItemContext.icon2Id = ExtensionTool.ToInt(listStr[2]);
+            if (awardItemContext.id == "0")
+            {
+                awardItemContext.icon = null;
+            }
+            else
+            {
+                //如果icon2Id不等于id就是碎片
+                if (awardItemContext.icon2Id != ExtensionTool.ToInt(awardItemContext.id))
+                {
+                    awardItemContext.icon = ImageLoad.Instance.NewSprite(dic2[awardItemContext.icon2Id]["Icon"]);
+                }
+                else
+                {
+                    awardItemContext.icon = ImageLoad.Instance.NewSprite(dic2[ExtensionTool.ToInt(awardItemContext.id)]["Icon"]);
+                }
+            }
+
+            return awardItemContext;
+        }
+
+        public void SetContext(int tabIndex)
+        {
+            GetItemContext(tabIndex);
+        }
+
+        /// <summary>
+        /// 生成Items内容
+        /// </summary>
+        private void GetItemContext(int tabIndex)
+        {
+            if (MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask != null)
+            {
+                TimeLimitsTaskItemContext itemContext = MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Items[tabIndex];
+                TimeLimitsAwardContext awardContext = MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Awards[tabIndex];
+                MonoSingletonBase<UIControllerMono>.Instance.TimeLimitsUIMono.Show(tabIndex, itemContext, awardContext);
+            }
+        }
+
+        private string GetContext(params string[] context)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append(context[0]);
+            for (int i = 1; i < context.Length; i++)
+            {
+                sb.Append(",");
+                sb.Append(context[i]);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// 只生成一个奖品
+        /// </summary>
+        public AwardsContext GetAwards(string content, char split = '|')
+        {
+            var dic1 = Singleton<ConfigData>.Instance.ItemConfig;
+            var dic2 = Singleton<DBMgr>.Instance.GetConfigDic("Item");
+            string[] listStr = content.Split(split);
+            AwardsContext award = new AwardsContext();
+            if ((award.itemId = listStr[0].ToInt()) == 0)
+            {
+                return null;
+            }
+            award.itemCount = listStr[1].ToInt();
+            award.itemDesc = dic2[award.itemId]["Name"] + "X" + award.itemCount;
+            award.itemIconId = listStr[2].ToInt();
+            award.itemIcon = ImageLoad.Instance.NewSprite(dic1[award.itemIconId]["Icon"]);
+            return award;
+        }
+    }
+}
