@@ -152,8 +152,8 @@ public class SelectLevelUIMono : UIBoxMono
         }
         // The Obtained state is saved before the context is updated, so a reopened screen reads it
         // from the stored value.
-        Singleton<DBMgr>.Instance.SavePublicInfo("PartAwardsState", context.CurPart.Id, ((int)EPartAwardsState.Obtained).ToString());
-        context.CurPart.awardsState = (int)EPartAwardsState.Obtained;
+        Singleton<DBMgr>.Instance.SavePublicInfo("PartAwardsState", context.CurPart.Id, ((int)PartAwardsState.FinishAndGeted).ToString());
+        context.CurPart.awardsState = (int)PartAwardsState.FinishAndGeted;
     }
     public void SectionOperation()
     {
@@ -369,8 +369,8 @@ public class SelectLevelUIMono : UIBoxMono
         TimeLimitsAward.gameObject.SetActive(true);
         TimeLimitsAward.DOScale(Vector3.one, 0.5f);
         // Active days are counted from 1 and the toggles from 0.
-        SingletonMono<TimeLimitsUIMgr>.Instance.SetToggle(curTask - 1);
-        SingletonMono<TimeLimitsUIMgr>.Instance.SetSlider();
+        MonoSingletonBase<TimeLimitsUIMgr>.Instance.SetToggle(curTask - 1);
+        MonoSingletonBase<TimeLimitsUIMgr>.Instance.SetSlider();
     }
     public void HideTaskAward()
     {

@@ -107,7 +107,7 @@ namespace SolbeTro
             if (IsGuiding)
                 return;
 
-            if (!SingletonMonoBehaviour<CanGuide>.Instance.canGuide)
+            if (!MonoSingletonBase<CanGuide>.Instance.canGuide)
                 return;
 
             Show(true);

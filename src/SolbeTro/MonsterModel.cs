@@ -26,7 +26,7 @@ namespace SolbeTro
 
         public MonsterModel()
         {
-            
+            Init();
         }
 
         /// <summary>

@@ -285,7 +285,7 @@ namespace SolbeTro
                     RoleController.Instance.roleSkill.TreadMonsRecoverHpCheck();
                 }
             }
-            else if (monsterType == MonsterType.NTK)
+            else if (monsterType == MonsterType.Cactus)
             {
                 AudioManger.Instance.PlaySound(AudioManger.SoundName.Mons_Xrz_Die);//仙人掌死亡语音
                 MonoSingletonBase<GameInfo>.Instance.MissionCheck.KillCactusCounts++;

@@ -43,6 +43,11 @@ namespace SolbeTro
 
         public string appid;
 
+        /// <summary>
+        /// 兑换码服务器地址
+        /// </summary>
+        public static string exchangeServer = "203.0.113.10:8090";
+
         public Action<string> ExchangeCallBack;
         private int payIndex = 1;
 
@@ -209,7 +214,7 @@ namespace SolbeTro
 
         public IEnumerator Exchange(string exchangeCode)
         {
-            WWW www = new WWW("http://203.0.113.10:8090/api/redeemCode/redeem?appId=" + appid + "&cdk=" + WWW.EscapeURL(exchangeCode));
+            WWW www = new WWW("http://" + exchangeServer + "/api/redeemCode/redeem?appId=" + appid + "&cdk=" + WWW.EscapeURL(exchangeCode));
             yield return www;
             string m_info;
             if (www.error != null)

@@ -101,12 +101,12 @@ namespace SolbeTro
             // Reassigned on each Show so a newly reached goal updates the tab currently shown.
             MonoSingletonBase<TimeLimitsTaskMgr>.Instance.finishCallBack = finshTask;
 
-            SingletonMono<TimeLimitsUIMgr>.Instance.itemLists = itemList;
-            SingletonMono<TimeLimitsUIMgr>.Instance.taskItem = taskItem;
-            SingletonMono<TimeLimitsUIMgr>.Instance.SetTaskTips(taskTips);
-            SingletonMono<TimeLimitsUIMgr>.Instance.SetSlider();
+            MonoSingletonBase<TimeLimitsUIMgr>.Instance.itemLists = itemList;
+            MonoSingletonBase<TimeLimitsUIMgr>.Instance.taskItem = taskItem;
+            MonoSingletonBase<TimeLimitsUIMgr>.Instance.SetTaskTips(taskTips);
+            MonoSingletonBase<TimeLimitsUIMgr>.Instance.SetSlider();
             // Makes the next LateUpdate re-evaluate button state for this tab.
-            SingletonMono<TimeLimitsUIMgr>.Instance.isRefresh = true;
+            MonoSingletonBase<TimeLimitsUIMgr>.Instance.isRefresh = true;
         }
 
         public void ClickGetBtn()
@@ -150,9 +150,9 @@ namespace SolbeTro
             {
                 MonoSingletonBase<TimeLimitsCheckManager>.Instance.SetState(taskItem.taskId, state);
                 taskItem.timeLimitsTaskState = state;
-                SingletonMono<TimeLimitsUIMgr>.Instance.isRefresh = true;
+                MonoSingletonBase<TimeLimitsUIMgr>.Instance.isRefresh = true;
             }
-            SingletonMono<TimeLimitsUIMgr>.Instance.SetStateImage();
+            MonoSingletonBase<TimeLimitsUIMgr>.Instance.SetStateImage();
         }
 
         private void ClearItems()

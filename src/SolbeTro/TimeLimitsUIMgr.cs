@@ -8,7 +8,7 @@ namespace SolbeTro
     /// <summary>
     /// Persistent panel view: tab toggles, progress bar, claim button and per-tab finished markers.
     /// </summary>
-    public class TimeLimitsUIMgr : SingletonMono<TimeLimitsUIMgr>
+    public class TimeLimitsUIMgr : MonoSingletonBase<TimeLimitsUIMgr>
     {
         /// <summary>
         /// Sentinel meaning no tab or target has been set yet.
@@ -181,7 +181,7 @@ namespace SolbeTro
             // Button is reset to disabled and normal first, so each state below only sets what
             // differs.
             UIReset();
-            if (taskItem.timeLimitsTaskState == TimeLimitsTaskState.None)
+            if (taskItem.timeLimitsTaskState == TimeLimitsTaskState.NotFinish)
             {
                 //赋值时直接校验是否可领取
                 MonoSingletonBase<TimeLimitsTaskMgr>.Instance.CheckTaskCondition(taskItem.id, taskItem.taskId);

@@ -422,11 +422,11 @@ namespace SolbeTro
 
             // The refresh check and guide push run before the page changes, so they see the old
             // page still current.
-            SingletonMono<RefreshController>.Instance.CheckRefresh();
+            MonoSingletonBase<RefreshController>.Instance.CheckRefresh();
             // The outgoing page is pushed even when it is null or empty, as on first use;
             // ReturnLastPage maps such entries to MainUI.
             lastPages.Push(Page);
-            ShowSequenceMgr.Instance.Push(SingletonMonoBehaviour<CanGuide>.Instance.SetCanGuide);
+            ShowSequenceMgr.Instance.Push(MonoSingletonBase<CanGuide>.Instance.SetCanGuide);
             // CheckPageChange takes the new page first and the old one second, and must run before
             // Page is overwritten, or the old page would be lost.
             CheckPageChange(newPage, Page);
@@ -456,7 +456,7 @@ namespace SolbeTro
         /// </summary>
         public void ReturnLastPage(object o=null)
         {
-            ShowSequenceMgr.Instance.Push(SingletonMonoBehaviour<CanGuide>.Instance.SetCanGuide);
+            ShowSequenceMgr.Instance.Push(MonoSingletonBase<CanGuide>.Instance.SetCanGuide);
             if (lastPages.Count > 0)
             {
                 string lastPage = lastPages.Pop();

@@ -19,6 +19,14 @@ namespace SolbeTro
         public System.Action finishCallBack;
 
         /// <summary>
+        /// 弹窗类型（Winss 的下标）
+        /// </summary>
+        public static class WindowType
+        {
+            public const int Type3 = 3;
+        }
+
+        /// <summary>
         /// 游戏启动
         /// </summary>
         private void Awake()

@@ -1,0 +1,89 @@
+using CustomET;
+
+namespace SolbeTro
+{
+    /// <summary>
+    /// 数据集管理：各界面的数据集在构造时登记到这里
+    /// </summary>
+    public class ContextMgr : MonoSingletonBase<ContextMgr>
+    {
+        /// <summary>
+        /// 界面数据集（UIContext 构造时登记）
+        /// </summary>
+        public UIContext UI;
+
+        /// <summary>
+        /// 主界面数据集（MainUIContext 构造时登记）
+        /// </summary>
+        public MainUIContext Main;
+
+        /// <summary>
+        /// 角色界面数据集（RoleContext 构造时登记，未打开角色界面时为空）
+        /// </summary>
+        public RoleContext Role;
+
+        private ShopContext shop;
+        private TimeLimitsTaskContext timeLimitsTask;
+        private SelectLevelUIContext selectLevel;
+
+        public override void Init()
+        {
+        }
+
+        /// <summary>
+        /// 商城数据集：每个登记的数据集由 ShopModel.Init 填充；没有登记时新建一个
+        /// </summary>
+        public ShopContext Shop
+        {
+            get
+            {
+                if (shop == null)
+                {
+                    new ShopContext();
+                }
+                return shop;
+            }
+            set
+            {
+                shop = value;
+                Singleton<ShopModel>.Instance.Init();
+            }
+        }
+
+        /// <summary>
+        /// 限时任务数据集：每个登记的数据集由 TimeLimitsTaskModel.Init 填充；没有登记时新建一个
+        /// </summary>
+        public TimeLimitsTaskContext TimeLimitsTask
+        {
+            get
+            {
+                if (timeLimitsTask == null)
+                {
+                    new TimeLimitsTaskContext();
+                }
+                return timeLimitsTask;
+            }
+            set
+            {
+                timeLimitsTask = value;
+                Singleton<TimeLimitsTaskModel>.Instance.Init();
+            }
+        }
+
+        /// <summary>
+        /// 选关数据集：跑酷场景也读当前关卡，没有登记时按保存的关卡新建一个
+        /// </summary>
+        public SelectLevelUIContext SelectLevel
+        {
+            get
+            {
+                if (selectLevel == null)
+                {
+                    new SelectLevelUIContext();
+                }
+                return selectLevel;
+            }
+            set { selectLevel = value; }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace SolbeTro
+{
+    /// <summary>
+    /// 开局道具面板
+    /// </summary>
+    public class OpenPropMono : UIBoxMono
+    {
+    }
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using CustomET;
+
+namespace SolbeTro
+{
+    /// <summary>
+    /// 伙伴数据：PartnerLevel 表（Id = 伙伴序号 * 100 + 等级），保存的 PartnerLevel（序号 -> 等级，0 未拥有）
+    /// 和 PartnerPiece（序号 -> 碎片数）
+    /// </summary>
+    public class PartnerModel : Singleton<PartnerModel>
+    {
+        /// <summary>
+        /// 升到下一级的花费与加成：PieceCount, GoldCount, Gift1..3, Gift1Count..Gift3Count
+        /// </summary>
+        public Dictionary<int, Dictionary<string, string>> PartnerLevelData
+        {
+            get { return Singleton<DBMgr>.Instance.GetConfigDic("PartnerLevel"); }
+        }
+
+        /// <summary>
+        /// 第 index 项加成的说明（PropConfig 的格式串填入数量），没有加成时为空串
+        /// </summary>
+        public string GetGiftDec(int index, Dictionary<string, string> dic)
+        {
+            int gift = dic["Gift" + index].ToInt();
+            if (gift == 0)
+            {
+                return string.Empty;
+            }
+            return string.Format(Singleton<ConfigData>.Instance.PropConfig[gift], dic["Gift" + index + "Count"]);
+        }
+
+        /// <summary>
+        /// 已拥有的伙伴数
+        /// </summary>
+        public int GetPartnerCount()
+        {
+            int count = 0;
+            foreach (string level in Singleton<DBMgr>.Instance.GetPublicInfoDict("PartnerLevel").Values)
+            {
+                if (level.ToInt() > 0)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// 升一级：扣金币和该伙伴的 piece 个碎片，保存等级与碎片
+        /// </summary>
+        public void SavePartnerLevel(PartnerItemContext partner, int piece)
+        {
+            ItemUtil.Add(PropType.Gold, -partner.GoldCount);
+            partner.PieceTotal -= piece;
+            partner.Level += 1;
+            Singleton<DBMgr>.Instance.SavePublicInfo("PartnerPiece", partner.Index, partner.PieceTotal.ToString());
+            Singleton<DBMgr>.Instance.SavePublicInfo("PartnerLevel", partner.Index, partner.Level.ToString());
+        }
+    }
+}

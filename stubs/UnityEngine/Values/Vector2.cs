@@ -1,0 +1,34 @@
+// Stand-in for the Unity engine (UnityEngine): Vector2, written for this project.
+using System;
+
+namespace UnityEngine
+{
+    public struct Vector2 : IEquatable<Vector2>
+    {
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public static Vector2 zero { get { return new Vector2(0f, 0f); } }
+
+        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
+        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+
+        public static bool operator ==(Vector2 a, Vector2 b) { float dx = a.x - b.x, dy = a.y - b.y; return dx * dx + dy * dy < 9.99999944e-11f; }
+        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
+
+        public bool Equals(Vector2 other) { return x.Equals(other.x) && y.Equals(other.y); }
+        public override bool Equals(object other) { return other is Vector2 v && Equals(v); }
+        public override int GetHashCode() { return HashCode.Combine(x, y); }
+
+        public override string ToString()
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
+        }
+    }
+}
