@@ -8,9 +8,35 @@ namespace SolbeTro
     public class ContextMgr : MonoSingletonBase<ContextMgr>
     {
         /// <summary>
-        /// 界面数据集（UIContext 构造时登记）
+        /// 界面数据集（UIContext 构造时登记，登记时读回保存的账号数据）
         /// </summary>
-        public UIContext UI;
+        public UIContext UI
+        {
+            get { return ui; }
+            set
+            {
+                ui = value;
+                DBMgr db = Singleton<DBMgr>.Instance;
+                ui.RoleId = db.GetGameInfo("CurRoleId").ToInt();
+                ui.Level = db.GetGameInfo("GameLevel").ToInt();
+                ui.Percent = float.Parse(db.GetGameInfo("GameExp"));
+                ui.Power = db.GetGameInfo("Power").ToInt();
+                ui.PowerLimit = db.GetGameInfo("PowerLimit").ToInt();
+                ui.Gold = db.GetGameInfo("Gold").ToInt();
+                ui.Gem = db.GetGameInfo("Gem").ToInt();
+                ui.Glory = db.GetGameInfo("Glory").ToInt();
+                ui.Luck = db.GetGameInfo("Luck").ToInt();
+                ui.DressPieceCount = db.GetGameInfo("DressPieceCount").ToInt();
+                ui.PartnerPieceCount = db.GetGameInfo("PartnerPieceCount").ToInt();
+                ui.Partner = db.GetGameInfo("Partner").ToInt();
+                ui.Mount = db.GetGameInfo("Mount").ToInt();
+                ui.Gameyinyue = float.Parse(db.GetGameInfo("Gameyinyue"));
+                ui.Gameyinxiao = float.Parse(db.GetGameInfo("Gameyinxiao"));
+                ui.SkillOpen = db.GetGameInfo("SkillOpen").ToBool();
+            }
+        }
+
+        private UIContext ui;
 
         /// <summary>
         /// 主界面数据集（MainUIContext 构造时登记）

@@ -60,10 +60,10 @@ namespace SolbeTro
                 { "TimeLimitsTaskCurState", Repeat("0", 7) },         // TimeLimitsTaskState.NotFinish
                 { "GiftBuyTimes", Repeat("0", 5) },                   // 礼包购买次数
                 { "AchievementProgress", Repeat("0", 22) },           // 按 AchievementType
-                { "RoleLevel", new string[] { "1", "0", "0", "0", "0" } }, // 1 号角色已拥有
-                { "DressState", Repeat("0", 10) },
-                { "PartnerLevel", Repeat("0", 5) },                   // 伙伴序号 -> 等级，0 未拥有
-                { "PartnerPiece", Repeat("0", 5) },
+                { "RoleLevel", new string[] { "1", "0", "0", "0", "0" } }, // 按 Role 表 Id，1 号角色已拥有
+                { "DressState", Repeat("0", 4) },                     // 按 Dress 表 Id
+                { "PartnerLevel", Repeat("0", 2) },                   // 伙伴序号 -> 等级，0 未拥有
+                { "PartnerPiece", Repeat("0", 2) },
             };
         }
 
