@@ -6,22 +6,8 @@ namespace CustomET
     /// <summary>
     /// 一张配置表的数据类：Instance 单例，行来自 DBMgr.GetConfigDic(TableName)
     /// </summary>
-    public abstract class CsvDataBase<T> where T : CsvDataBase<T>, new()
+    public abstract class CsvDataBase<T> : Singleton<T> where T : CsvDataBase<T>, new()
     {
-        private static T instance;
-
-        public static T Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new T();
-                }
-                return instance;
-            }
-        }
-
         /// <summary>
         /// 配置表名（StreamingAssets 下的 csv 文件名）
         /// </summary>
