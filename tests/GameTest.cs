@@ -17,6 +17,9 @@ public abstract class GameTest : IDisposable
 {
     protected readonly List<string> Exceptions = new List<string>();
 
+    private static readonly FieldInfo[] Globals = typeof(GlobalVarMgr).GetFields(BindingFlags.Public | BindingFlags.Static);
+    private static readonly object[] GlobalDefaults = Array.ConvertAll(Globals, field => field.GetValue(null));
+
     protected GameTest()
     {
         Singleton<DBMgr>.Instance.Close();
@@ -31,7 +34,10 @@ public abstract class GameTest : IDisposable
                 typeof(Singleton<>).MakeGenericType(type).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
         }
-        typeof(GlobalVarMgr).TypeInitializer.Invoke(null, null);
+        for (int i = 0; i < Globals.Length; i++)
+        {
+            Globals[i].SetValue(null, GlobalDefaults[i]);
+        }
         Application.logMessageReceived += OnLog;
     }
 

@@ -240,7 +240,7 @@ namespace SolbeTro
 
                 lastFrameComplete = false;
                 mDelta = 0f;
-                if (FrameLoopType == LoopTypeEm.Restart)
+                if (FrameLoopType == LoopTypeEm.Restart || FrameLoopType == LoopTypeEm.None)
                 {
                     mCurFrame++;
                 }

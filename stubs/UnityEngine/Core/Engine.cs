@@ -321,9 +321,14 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
             }
+            // Objects made while the old ones were torn down (a singleton asked for in OnDisable) go too.
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;
+                foreach (Component c in go.components)
+                {
+                    c.destroyed = true;
+                }
             }
             objects.Clear();
             behaviours.Clear();
