@@ -56,6 +56,24 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// An item prefab registered in ItemsPool and spawned from it, as the road builder places it.
+    /// </summary>
+    protected static T Spawn<T>(string name, Action<GameObject> build) where T : SolbeTro.ItemBase
+    {
+        PathologicalGames.SpawnPool pool = PathologicalGames.PoolManager.Pools.ContainsKey("ItemsPool") ? PathologicalGames.PoolManager.Pools["ItemsPool"] : PathologicalGames.PoolManager.Pools.Create("ItemsPool");
+        if (!pool.prefabs.ContainsKey(name))
+        {
+            GameObject prefab = new GameObject(name);
+            prefab.SetActive(false);
+            build(prefab);
+            pool.prefabs[name] = prefab.transform;
+        }
+        T item = pool.Spawn(name).GetComponent<T>();
+        item.Init();
+        return item;
+    }
+
+    /// <summary>
     /// A scene object with the given path of children, made like a scene would hold it.
     /// </summary>
     protected static GameObject Child(GameObject parent, string path)

@@ -14,24 +14,6 @@ public class ObstacleTests : GameTest
         return new GameObject("Role").AddComponent<RoleController>();
     }
 
-    /// <summary>
-    /// An obstacle prefab registered in ItemsPool and spawned from it, as the road builder places it.
-    /// </summary>
-    private static T Spawn<T>(string name, Action<GameObject> build) where T : ItemBase
-    {
-        SpawnPool pool = PoolManager.Pools.ContainsKey("ItemsPool") ? PoolManager.Pools["ItemsPool"] : PoolManager.Pools.Create("ItemsPool");
-        if (!pool.prefabs.ContainsKey(name))
-        {
-            GameObject prefab = new GameObject(name);
-            prefab.SetActive(false);
-            build(prefab);
-            pool.prefabs[name] = prefab.transform;
-        }
-        T item = pool.Spawn(name).GetComponent<T>();
-        item.Init();
-        return item;
-    }
-
     private static ParticleSystem Effect(GameObject obs)
     {
         return Child(obs, "Effect/ps").AddComponent<ParticleSystem>();

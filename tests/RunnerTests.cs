@@ -33,21 +33,6 @@ public class RunnerTests : GameTest
         return anim;
     }
 
-    private static T Spawn<T>(string name, System.Action<GameObject> build) where T : ItemBase
-    {
-        SpawnPool pool = PoolManager.Pools.ContainsKey("ItemsPool") ? PoolManager.Pools["ItemsPool"] : PoolManager.Pools.Create("ItemsPool");
-        if (!pool.prefabs.ContainsKey(name))
-        {
-            GameObject prefab = new GameObject(name);
-            prefab.SetActive(false);
-            build(prefab);
-            pool.prefabs[name] = prefab.transform;
-        }
-        T item = pool.Spawn(name).GetComponent<T>();
-        item.Init();
-        return item;
-    }
-
     private static bool SoundPlaying(string name)
     {
         return AudioManger.Instance.GetComponents<AudioSource>().Any(s => s.clip != null && s.clip.name == name && s.isPlaying);
