@@ -96,8 +96,15 @@ public class LoadingPaymentTests : GameTest
         Assert.False(GameObject.Find("CanvasLoading").transform.Find("MoviePlayer").gameObject.activeSelf);
 
         RunUntil(() => game.WinId > 0);
-        // The bears swim at 10 frames a second times their rate's 0.4: rates 1 to 3.
-        Assert.All(game.BearTrans, b => Assert.Contains(Math.Round(b.GetComponent<UGUISpriteAnimation>().FPS, 3), new[] { 4.0, 8.0, 12.0 }));
+        // The bears swim at 10 frames a second times their rate's 0.4: rates 1 to 4.
+        Assert.All(game.BearTrans, b => Assert.Contains(Math.Round(b.GetComponent<UGUISpriteAnimation>().FPS, 3), new[] { 4.0, 8.0, 12.0, 16.0 }));
+        var rates = new System.Collections.Generic.HashSet<double>();
+        for (int i = 0; i < 100; i++)
+        {
+            game.SendMessage("RandomSpeed");
+            rates.Add(Math.Round(game.BearTrans[0].GetComponent<UGUISpriteAnimation>().FPS, 3));
+        }
+        Assert.Contains(16.0, rates);
         int loser = game.WinId % 3;
         game.BtnTrans[loser].GetComponent<Button>().onClick.Invoke();
         RunUntil(() => GameObject.Find("CanvasLoading") == null);

@@ -22,8 +22,8 @@ namespace SolbeTro
         public List<Transform> BearTrans;
         public List<Transform> BtnTrans;
         /// <summary>
-        /// Random.Range with ints excludes the upper bound, so only indices 0..2 are picked (rates
-        /// 1 to 3, speed 50 to 150). Rate 4 is never used.
+        /// Random.Range with ints excludes the upper bound, so every index 0..3 is picked (rates
+        /// 1 to 4, speed 50 to 200).
         /// </summary>
         private List<int> SpeedRate = new List<int> { 1, 2, 3, 4 };
         private List<float> Speed = new List<float> { 0, 0, 0 };
@@ -85,7 +85,7 @@ namespace SolbeTro
         {
             for (int i = 0; i < Speed.Count; i++)
             {
-                int x = UnityEngine.Random.Range(0, SpeedRate.Count - 1);
+                int x = UnityEngine.Random.Range(0, SpeedRate.Count);
                 // Rate 2 moves 100 units per second, and the swim animation runs at 0.8 speed,
                 // which is 8 FPS.
                 Speed[i] = SpeedRate[x] * 50;
