@@ -53,7 +53,7 @@ public class PowerMono : MonoBehaviour
         // The coroutine is started by name, so it must also be stopped by name, or re-entering
         // would run two countdowns.
         StopCoroutine("DoJiShi");
-        if (Power < PowerLimit)
+        if (Power + t1 < PowerLimit)
         {
             // The countdown covers what is left of the period, for example 300 - 180 = 120
             // seconds.

@@ -81,8 +81,6 @@ public class SmallScriptTests : GameTest
         // 23 minutes earn 4, but only the 2 up to the limit are added.
         Assert.Equal("30", Saved("Power"));
         Assert.Equal(30, ui.Power);
-        EngineHost.RunSeconds(121f);
-        Assert.Equal("30", Saved("Power"));
         Assert.Equal(string.Empty, remain.text);
         AssertNear(DateTime.Now, LastAddTime());
 

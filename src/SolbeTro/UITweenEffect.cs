@@ -98,9 +98,7 @@ namespace SolbeTro
                         {
                             info.objs[j].transform.localPosition = startV;
                         }
-                        // The start is set as a local position, but DOMove targets world space, so
-                        // endValue is a world position.
-                        info.objs[j].transform.DOMove(endV, info.duration).SetAs(tweenParams);
+                        info.objs[j].transform.DOLocalMove(endV, info.duration).SetAs(tweenParams);
                     }
                     break;
                 case AnimationType.Rotate:
