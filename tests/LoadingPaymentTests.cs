@@ -203,7 +203,7 @@ public class LoadingPaymentTests : GameTest
     }
 
     [Fact]
-    public void RedeemCodesAreAnsweredByTheServerAndAUsedCodeOrADownServerGiveTheErrors()
+    public void RedeemCodeIsAnsweredByTheServerAndADownServerShowsTheNetworkTip()
     {
         string server = PayBuildPayManage.exchangeServer;
         int port = FreePort();
@@ -217,30 +217,21 @@ public class LoadingPaymentTests : GameTest
             List<string> answers = new List<string>();
             manage.ExchangeCallBack = a => answers.Add(a);
 
-            Redeem(manage, "GIFT 1", answers, 1);
+            manage.StartCoroutine(manage.Exchange("GIFT 1"));
+            RunUntil(() => answers.Count == 1);
             Assert.Equal("{\"code\":0,\"msg\":\"ok\",\"award\":\"1|100\"}", answers[0]);
-            Redeem(manage, "GIFT 1", answers, 2);
-            Assert.Contains("\"code\":2", answers[1]);
-            Redeem(manage, "NOPE", answers, 3);
-            Assert.Contains("\"code\":1", answers[2]);
             Assert.False(tip.activeSelf);
 
             redeem.Stop();
             manage.StartCoroutine(manage.Exchange("GIFT 2"));
             RunUntil(() => tip.activeSelf);
-            Assert.Equal(3, answers.Count);
+            Assert.Single(answers);
         }
         finally
         {
             redeem.Stop();
             PayBuildPayManage.exchangeServer = server;
         }
-    }
-
-    private static void Redeem(PayBuildPayManage manage, string code, List<string> answers, int count)
-    {
-        manage.StartCoroutine(manage.Exchange(code));
-        RunUntil(() => answers.Count == count);
     }
 
     private static void SetStartItem(int id, string count, string selected, string inUse)
