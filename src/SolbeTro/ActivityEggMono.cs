@@ -1,5 +1,3 @@
-using CustomET;
-
 namespace SolbeTro
 {
     /// <summary>

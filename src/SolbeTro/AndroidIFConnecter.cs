@@ -1,4 +1,3 @@
-using CustomET;
 using UnityEngine;
 
 namespace SolbeTro

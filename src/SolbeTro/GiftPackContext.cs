@@ -1,5 +1,4 @@
 using System;
-using CustomET;
 using Devdog.InventorySystem.UI;
 using Slash.Unity.DataBind.Core.Data;
 

@@ -1,5 +1,4 @@
 using System;
-using CustomET;
 
 namespace SolbeTro
 {

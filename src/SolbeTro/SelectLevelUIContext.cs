@@ -1,4 +1,3 @@
-using CustomET;
 using Slash.Unity.DataBind.Core.Data;
 using UnityEngine.SceneManagement;
 

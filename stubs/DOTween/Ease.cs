@@ -34,7 +34,6 @@ namespace DG.Tweening
     {
         Fast,
         FastBeyond360,
-        WorldAxisAdd,
         LocalAxisAdd
     }
 

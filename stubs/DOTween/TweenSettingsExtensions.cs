@@ -41,12 +41,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetTarget<T>(this T t, object target) where T : Tween
-        {
-            t.target = target;
-            return t;
-        }
-
         /// <summary>Applies the ease, loops and relative flag held by the params.</summary>
         public static T SetAs<T>(this T t, TweenParams tweenParams) where T : Tween
         {

@@ -24,11 +24,6 @@ namespace Slash.Unity.DataBind.Core.Data
             items.Add(item);
         }
 
-        public bool Remove(T item)
-        {
-            return items.Remove(item);
-        }
-
         public void Clear()
         {
             items.Clear();

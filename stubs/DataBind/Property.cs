@@ -28,11 +28,6 @@ namespace Slash.Unity.DataBind.Core.Data
         {
         }
 
-        public Property(T value)
-        {
-            this.value = value;
-        }
-
         public T Value
         {
             get { return value; }

@@ -25,12 +25,9 @@ namespace Stubs
             awards = new Dictionary<string, string>(codes);
         }
 
-        public int Port { get; private set; }
-
         /// <summary>Starts listening on http://127.0.0.1:port/.</summary>
         public void Start(int port)
         {
-            Port = port;
             listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();

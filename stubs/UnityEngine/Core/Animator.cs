@@ -20,10 +20,6 @@ namespace UnityEngine
         {
         }
 
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
-
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
         }
@@ -142,21 +138,14 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { bools[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { bools[id] = value; }
         public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public bool GetBool(int id) { return bools.TryGetValue(id, out bool v) && v; }
         public void SetTrigger(string name) { SetBool(name, true); }
-        public void SetTrigger(int id) { SetBool(id, true); }
         public void ResetTrigger(string name) { SetBool(name, false); }
-        public void ResetTrigger(int id) { SetBool(id, false); }
         public void SetInteger(string name, int value) { ints[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { ints[id] = value; }
         public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public int GetInteger(int id) { return ints.TryGetValue(id, out int v) ? v : 0; }
         public void SetFloat(string name, float value) { floats[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { floats[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { return floats.TryGetValue(id, out float v) ? v : 0f; }
 
         // Leaves the layer's current state and enters stateName.
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -167,11 +156,6 @@ namespace UnityEngine
                 ExitState(old, l);
             }
             EnterState(stateName, l);
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo(current.TryGetValue(layerIndex, out string s) ? s : null);
         }
 
         // The clip of the state last entered on the layer, a clip named after the state.

@@ -68,11 +68,6 @@ namespace UnityEngine
             SceneManager.LoadScene(index);
         }
 
-        public static void LoadLevel(string name)
-        {
-            SceneManager.LoadScene(name);
-        }
-
         public static void OpenURL(string url)
         {
             Console.WriteLine("OpenURL: " + url);

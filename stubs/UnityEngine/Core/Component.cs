@@ -43,16 +43,6 @@ namespace UnityEngine
             return go.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
-        }
-
-        public Component GetComponent(string type)
-        {
-            return go.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return go.GetComponents<T>();
@@ -63,19 +53,9 @@ namespace UnityEngine
             return go.GetComponentInChildren<T>(false);
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return go.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return go.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return go.GetComponentsInChildren<T>(includeInactive);
         }
 
         public T GetComponentInParent<T>()
@@ -83,19 +63,9 @@ namespace UnityEngine
             return go.GetComponentInParent<T>(false);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return go.GetComponentsInParent<T>(includeInactive);
-        }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             go.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            go.BroadcastMessage(methodName, value, options);
         }
     }
 

@@ -6,7 +6,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4,
@@ -24,11 +23,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Write(LogType.Log, message?.ToString() ?? "Null");
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(LogType.Log, string.Format(format, args));
         }
 
         public static void LogWarning(object message)

@@ -423,11 +423,6 @@ namespace UnityEngine
             get { return (float)Engine.unscaledTime; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Engine.unscaledDeltaTime; }
-        }
-
         public static float fixedDeltaTime
         {
             get { return Engine.fixedDeltaTime; }

@@ -99,11 +99,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -113,12 +108,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type need in new[] { req.m_Type0, req.m_Type1 })
+                if (GetComponent(req.m_Type0) is null)
                 {
-                    if (need is not null && GetComponent(need) is null)
-                    {
-                        AddComponent(need);
-                    }
+                    AddComponent(req.m_Type0);
                 }
             }
             if (componentType == typeof(RectTransform))
@@ -163,18 +155,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-            {
-                if (c.GetType().Name == type || c.GetType().FullName == type)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -197,13 +177,6 @@ namespace UnityEngine
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            List<Component> found = new List<Component>();
-            Collect(this, type, false, found);
-            return found.Count > 0 ? found[0] : null;
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -242,11 +215,6 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>()
-        {
-            return GetComponentInParent<T>(false);
-        }
-
         public T GetComponentInParent<T>(bool includeInactive)
         {
             for (Transform t = transform; t is not null; t = t.parentTransform)
@@ -263,19 +231,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            for (Transform t = transform; t is not null; t = t.parentTransform)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                {
-                    found.AddRange(t.gameObject.GetComponents<T>());
-                }
-            }
-            return found.ToArray();
-        }
-
         // Calls the method named methodName (private too) on every MonoBehaviour of this active object.
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -288,24 +243,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            foreach (Transform t in transform.GetComponentsInChildren<Transform>())
-            {
-                received |= t.gameObject.Deliver(methodName, value);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
         }
 
         bool Deliver(string methodName, object value)

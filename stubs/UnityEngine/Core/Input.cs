@@ -5,34 +5,26 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
         Escape = 27,
         Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Mouse0 = 323,
-        Mouse1 = 324,
-        Mouse2 = 325,
+        A = 97,
+        P = 112,
     }
 
     public enum CursorMode
     {
         Auto = 0,
-        ForceSoftware = 1,
     }
 
-    // No screen here: the cursor image is only remembered.
+    // No screen here: the cursor image is ignored.
     public static class Cursor
     {
-        internal static Texture2D image;
-
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
         {
-            image = texture;
         }
     }
 
-    // GetKeyDown/GetKeyUp are true only during the first Frame() after PressKey/ReleaseKey; GetKey while held.
+    // GetKeyDown/GetKeyUp are true only during the first Frame() after PressKey/ReleaseKey.
     public static partial class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
@@ -40,13 +32,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> releasedSince = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-
-        static Vector3 mouse = Vector3.zero;
-
-        public static Vector3 mousePosition
-        {
-            get { return mouse; }
-        }
 
         public static void PressKey(KeyCode key)
         {
@@ -61,19 +46,6 @@ namespace UnityEngine
             if (held.Remove(key))
             {
                 releasedSince.Add(key);
-            }
-        }
-
-        public static void SetMouse(Vector3 pos, bool button0)
-        {
-            mouse = pos;
-            if (button0)
-            {
-                PressKey(KeyCode.Mouse0);
-            }
-            else
-            {
-                ReleaseKey(KeyCode.Mouse0);
             }
         }
 
@@ -97,12 +69,6 @@ namespace UnityEngine
             pressedSince.Clear();
             releasedSince.Clear();
             EndFrame();
-            mouse = Vector3.zero;
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -118,26 +84,6 @@ namespace UnityEngine
         public static bool anyKey
         {
             get { return held.Count > 0; }
-        }
-
-        public static bool anyKeyDown
-        {
-            get { return down.Count > 0; }
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return GetKey(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return GetKeyDown(KeyCode.Mouse0 + button);
-        }
-
-        public static bool GetMouseButtonUp(int button)
-        {
-            return GetKeyUp(KeyCode.Mouse0 + button);
         }
     }
 }

@@ -108,14 +108,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine is not null && routine.owner == this)
-            {
-                routine.Stop();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in Engine.coroutines.ToArray())
@@ -137,24 +129,9 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invocation { owner = this, name = methodName, due = Engine.time + time, repeat = repeatRate });
         }
 
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => i.owner == this);
-        }
-
         public void CancelInvoke(string methodName)
         {
             Engine.invokes.RemoveAll(i => i.owner == this && i.name == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Engine.invokes.Exists(i => i.owner == this);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Exists(i => i.owner == this && i.name == methodName);
         }
 
         public static void print(object message)

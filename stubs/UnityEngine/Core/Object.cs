@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): Object (names, Instantiate, Destroy, lookups), written for this project.
 using System;
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -73,39 +72,9 @@ namespace UnityEngine
             return Cloner.Instantiate(original, null, false, false, Vector3.zero, Quaternion.identity);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, null, true, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Instantiate(original, parent, true, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation);
         }
 
         // Destroy happens at the end of the frame (after t seconds of scaled time if given).
@@ -154,25 +123,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject go in Engine.objects)
-            {
-                if (go.activeInHierarchy)
-                {
-                    foreach (Component c in go.components)
-                    {
-                        if (c is T t)
-                        {
-                            found.Add(t);
-                        }
-                    }
-                }
-            }
-            return found.ToArray();
         }
     }
 }

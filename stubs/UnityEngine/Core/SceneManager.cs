@@ -71,11 +71,6 @@ namespace UnityEngine.SceneManagement
         {
             get { return data is null ? -1 : data.buildIndex; }
         }
-
-        public bool IsValid()
-        {
-            return data is not null;
-        }
     }
 
     public partial class SceneManager

@@ -60,21 +60,6 @@ namespace UnityEngine
             get { return parentTransform is null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = localPos + localRot * Vector3.Scale(localScl, point);
@@ -238,7 +223,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {

@@ -77,11 +77,6 @@ namespace UnityEngine
             get { return done ? failure : null; }
         }
 
-        public byte[] bytes
-        {
-            get { return done ? data : new byte[0]; }
-        }
-
         public string text
         {
             get { return done ? new StreamReader(new MemoryStream(data), Encoding.UTF8).ReadToEnd() : ""; }

@@ -29,8 +29,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public GameObject pointerPress;
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }
@@ -69,7 +67,7 @@ namespace UnityEngine.EventSystems
         // the input module sends them when the pointer is pressed and released over it.
         public static void Click(GameObject target)
         {
-            PointerEventData data = new PointerEventData(null) { pointerPress = target };
+            PointerEventData data = new PointerEventData(null);
             foreach (IPointerDownHandler h in Handlers<IPointerDownHandler>(target))
             {
                 h.OnPointerDown(data);

@@ -17,9 +17,6 @@ namespace UnityEngine.UI
         public readonly List<UIVertex> vertices = new List<UIVertex>();
         public readonly List<int> indices = new List<int>();
 
-        public int currentVertCount { get { return vertices.Count; } }
-        public int currentIndexCount { get { return indices.Count; } }
-
         public void Clear()
         {
             vertices.Clear();

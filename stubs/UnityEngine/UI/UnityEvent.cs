@@ -14,16 +14,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         // Calls the listeners in the order they were added (a copy, so a listener may change the list).
         public void Invoke()
         {

@@ -45,7 +45,5 @@ namespace UnityEngine
             return clip.wrapMode == WrapMode.Loop || clip.wrapMode == WrapMode.PingPong || clip.wrapMode == WrapMode.ClampForever
                 || Time.time - startTime < clip.length;
         }
-
-        public bool isPlaying { get { return playing != null && IsPlaying(playing); } }
     }
 }

@@ -8,9 +8,7 @@ namespace UnityEngine
         Once = 1,
         Loop = 2,
         PingPong = 4,
-        Default = 0,
         ClampForever = 8,
-        Clamp = 1,
     }
 
     public struct Keyframe
@@ -19,14 +17,6 @@ namespace UnityEngine
         public float value;
         public float inTangent;
         public float outTangent;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-            inTangent = 0f;
-            outTangent = 0f;
-        }
 
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
@@ -48,8 +38,6 @@ namespace UnityEngine
             this.keys = keys;
             Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
         }
-
-        public int length { get { return keys.Length; } }
 
         // A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)

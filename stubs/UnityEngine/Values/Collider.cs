@@ -5,9 +5,6 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
-        public bool isTrigger;
-
         // The world-space box that holds the collider.
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 

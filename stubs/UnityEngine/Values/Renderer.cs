@@ -19,7 +19,5 @@ namespace UnityEngine
 
     public class TextMesh : Component
     {
-        public string text;
-        public Color color = Color.white;
     }
 }

@@ -11,10 +11,7 @@ namespace UnityEngine
 
     public enum FullScreenMovieControlMode
     {
-        Full = 0,
-        Minimal = 1,
         CancelOnInput = 2,
-        Hidden = 3,
     }
 
     public static class Handheld

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
     }
 
     public class Texture : Object
