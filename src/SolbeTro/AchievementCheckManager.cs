@@ -7,10 +7,6 @@ namespace SolbeTro
     /// </summary>
     public class AchievementCheckManager : MonoSingletonBase<AchievementCheckManager>
     {
-        public override void Init()
-        {
-        }
-
         public void Check(AchievementType type, int value)
         {
             int id = (int)type;

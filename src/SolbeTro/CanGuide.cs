@@ -7,10 +7,6 @@ namespace SolbeTro
     {
         public bool canGuide;
 
-        public override void Init()
-        {
-        }
-
         public void SetCanGuide()
         {
             canGuide = true;

@@ -52,10 +52,6 @@ namespace SolbeTro
         private TimeLimitsTaskContext timeLimitsTask;
         private SelectLevelUIContext selectLevel;
 
-        public override void Init()
-        {
-        }
-
         /// <summary>
         /// 商城数据集：每个登记的数据集由 ShopModel.Init 填充；没有登记时新建一个
         /// </summary>

@@ -136,7 +136,7 @@ namespace SolbeTro
             }
         }
 
-        private SqliteCommand Command(string sql, object[] parameters)
+        private SqliteCommand Command(string sql, params object[] parameters)
         {
             SqliteCommand command = Connection.CreateCommand();
             command.CommandText = sql;
@@ -150,7 +150,7 @@ namespace SolbeTro
 
         public string GetGameInfo(string key)
         {
-            using (SqliteCommand command = Command("SELECT Value FROM GameInfo WHERE Name = $name", new object[] { "$name", key }))
+            using (SqliteCommand command = Command("SELECT Value FROM GameInfo WHERE Name = $name", "$name", key))
             {
                 return command.ExecuteScalar() as string;
             }
@@ -175,7 +175,7 @@ namespace SolbeTro
         public Dictionary<int, string> GetPublicInfoDict(string name)
         {
             Dictionary<int, string> dict = new Dictionary<int, string>();
-            using (SqliteCommand command = Command("SELECT Id, Value FROM PublicInfo WHERE Name = $name ORDER BY Id", new object[] { "$name", name }))
+            using (SqliteCommand command = Command("SELECT Id, Value FROM PublicInfo WHERE Name = $name ORDER BY Id", "$name", name))
             using (SqliteDataReader reader = command.ExecuteReader())
             {
                 while (reader.Read())

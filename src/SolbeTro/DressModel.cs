@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CustomET;
 
 namespace SolbeTro
@@ -41,15 +42,7 @@ namespace SolbeTro
         /// </summary>
         public int GetDressCount()
         {
-            int count = 0;
-            foreach (string state in Singleton<DBMgr>.Instance.GetPublicInfoDict("DressState").Values)
-            {
-                if (state.ToInt() > 0)
-                {
-                    count++;
-                }
-            }
-            return count;
+            return Singleton<DBMgr>.Instance.GetPublicInfoDict("DressState").Values.Count(state => state.ToInt() > 0);
         }
     }
 }

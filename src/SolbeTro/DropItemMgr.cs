@@ -83,11 +83,7 @@ namespace SolbeTro
         public string GetItemSprite(int id)
         {
             Dictionary<string, string> row;
-            if (allItemsList != null && allItemsList.TryGetValue(id, out row) && row.ContainsKey("Icon"))
-            {
-                return row["Icon"];
-            }
-            return id.ToString();
+            return allItemsList.TryGetValue(id, out row) ? row["Icon"] : id.ToString();
         }
     }
 }

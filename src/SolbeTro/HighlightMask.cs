@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace SolbeTro
@@ -34,7 +33,6 @@ namespace SolbeTro
         private Action touchCallBack;
         private bool isTouchAnyWhere;
         private string page;
-        private readonly HashSet<GameObject> listened = new HashSet<GameObject>();
 
         /// <summary>
         /// 高亮 target。isTouchAnyWhere 时点遮罩任意处也算点中；page 不为空时只在该界面显示遮罩
@@ -59,10 +57,9 @@ namespace SolbeTro
             hand.SetActive(isShowHand);
             hand.transform.position = target.transform.position;
             hand.transform.localScale = new Vector3(handDir < 0 ? -1 : 1, 1, 1);
-            if (listened.Add(target))
-            {
-                EventTriggerListener.Get(target).onClick += TouchTarget;
-            }
+            EventTriggerListener listener = EventTriggerListener.Get(target);
+            listener.onClick -= TouchTarget;
+            listener.onClick += TouchTarget;
         }
 
         /// <summary>

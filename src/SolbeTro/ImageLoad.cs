@@ -7,10 +7,6 @@ namespace SolbeTro
     /// </summary>
     public class ImageLoad : MonoSingletonBase<ImageLoad>
     {
-        public override void Init()
-        {
-        }
-
         public Sprite NewSprite(string path)
         {
             return Resources.Load<Sprite>(path);

@@ -13,7 +13,6 @@ namespace SolbeTro
         public float defaultTime = 1.5f;
 
         private Dictionary<string, List<GameObject>> effects = new Dictionary<string, List<GameObject>>();
-        private Dictionary<GameObject, IEnumerator> hiding = new Dictionary<GameObject, IEnumerator>();
 
         /// <summary>
         /// 播放特效；time 为显示时长（0 用 defaultTime）；recycle 为 false 时到时销毁而不留着复用
@@ -40,21 +39,12 @@ namespace SolbeTro
             {
                 particle.Play();
             }
-
-            IEnumerator old;
-            if (hiding.TryGetValue(effect, out old))
-            {
-                StopCoroutine(old);
-            }
-            IEnumerator hide = HideEffect(effect, time > 0 ? time : defaultTime, recycle);
-            hiding[effect] = hide;
-            StartCoroutine(hide);
+            StartCoroutine(HideEffect(effect, time > 0 ? time : defaultTime, recycle));
         }
 
         IEnumerator HideEffect(GameObject effect, float time, bool recycle)
         {
             yield return new WaitForSeconds(time);
-            hiding.Remove(effect);
             if (recycle)
             {
                 effect.SetActive(false);

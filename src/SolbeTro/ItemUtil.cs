@@ -19,7 +19,6 @@ namespace SolbeTro
         public static void Add(int id, int count = 1)
         {
             UIContext ui = MonoSingletonBase<ContextMgr>.Instance.UI;
-            DBMgr db = Singleton<DBMgr>.Instance;
             switch (id)
             {
                 case 1:
@@ -44,26 +43,21 @@ namespace SolbeTro
                     ui.PartnerPieceCount += count;
                     return;
             }
-            if (id > OpenPropBase && db.GetPublicInfoDict("OpenPropCount").ContainsKey(id - OpenPropBase))
+            if (AddPublicInfo("OpenPropCount", id - OpenPropBase, count) || AddPublicInfo("PartnerPiece", id - PartnerPieceBase, count))
             {
-                AddPublicInfo("OpenPropCount", id - OpenPropBase, count);
+                return;
             }
-            else if (id > PartnerPieceBase && db.GetPublicInfoDict("PartnerPiece").ContainsKey(id - PartnerPieceBase))
-            {
-                AddPublicInfo("PartnerPiece", id - PartnerPieceBase, count);
-            }
-            else if (id > PartnerBase && db.GetPublicInfoDict("PartnerLevel").ContainsKey(id - PartnerBase))
-            {
-                // 解锁伙伴（1 级）并设为当前伙伴；已拥有的不变
-                if (db.GetPublicInfoDict("PartnerLevel")[id - PartnerBase].ToInt() == 0)
-                {
-                    db.SavePublicInfo("PartnerLevel", id - PartnerBase, "1");
-                    ui.Partner = id;
-                }
-            }
-            else
+            DBMgr db = Singleton<DBMgr>.Instance;
+            string level;
+            if (!db.GetPublicInfoDict("PartnerLevel").TryGetValue(id - PartnerBase, out level))
             {
                 throw new ArgumentException("unknown item id " + id);
+            }
+            // 解锁伙伴（1 级）并设为当前伙伴；已拥有的不变
+            if (level.ToInt() == 0)
+            {
+                db.SavePublicInfo("PartnerLevel", id - PartnerBase, "1");
+                ui.Partner = id;
             }
         }
 
@@ -72,26 +66,27 @@ namespace SolbeTro
             Add(id.ToInt(), count);
         }
 
+        /// <summary>
+        /// PropType 的值就是物品 Id
+        /// </summary>
         public static void Add(PropType type, int count = 1)
         {
-            switch (type)
-            {
-                case PropType.Gold:
-                    Add(1, count);
-                    break;
-                case PropType.Gem:
-                    Add(2, count);
-                    break;
-                default:
-                    throw new ArgumentException("unknown prop type " + type);
-            }
+            Add((int)type, count);
         }
 
-        private static void AddPublicInfo(string name, int id, int count)
+        /// <summary>
+        /// 把 count 加到 name 的 id 项上；没有这一项时返回 false
+        /// </summary>
+        private static bool AddPublicInfo(string name, int id, int count)
         {
             DBMgr db = Singleton<DBMgr>.Instance;
-            int value = db.GetPublicInfoDict(name)[id].ToInt() + count;
-            db.SavePublicInfo(name, id, value.ToString());
+            string value;
+            if (!db.GetPublicInfoDict(name).TryGetValue(id, out value))
+            {
+                return false;
+            }
+            db.SavePublicInfo(name, id, (value.ToInt() + count).ToString());
+            return true;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CustomET;
 
 namespace SolbeTro
@@ -35,15 +36,7 @@ namespace SolbeTro
         /// </summary>
         public int GetPartnerCount()
         {
-            int count = 0;
-            foreach (string level in Singleton<DBMgr>.Instance.GetPublicInfoDict("PartnerLevel").Values)
-            {
-                if (level.ToInt() > 0)
-                {
-                    count++;
-                }
-            }
-            return count;
+            return Singleton<DBMgr>.Instance.GetPublicInfoDict("PartnerLevel").Values.Count(level => level.ToInt() > 0);
         }
 
         /// <summary>

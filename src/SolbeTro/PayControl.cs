@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using CustomET;
 
 namespace SolbeTro
@@ -113,11 +112,11 @@ namespace SolbeTro
         {
             foreach (string item in Singleton<GiftPackModel>.Instance.infos[giftPackId]["Items"].Split(';'))
             {
-                string[] pair = item.Split('|');
-                ItemUtil.Add(pair[0].ToInt(), pair[1].ToInt());
+                int[] pair = item.ToArray<int>('|');
+                ItemUtil.Add(pair[0], pair[1]);
             }
-            List<string> buyTimes = Singleton<DBMgr>.Instance.GetPublicInfo("GiftBuyTimes");
-            Singleton<DBMgr>.Instance.SavePublicInfo("GiftBuyTimes", giftPackId, (buyTimes[giftPackId - 1].ToInt() + 1).ToString());
+            int buyTimes = Singleton<DBMgr>.Instance.GetPublicInfoDict("GiftBuyTimes")[giftPackId].ToInt();
+            Singleton<DBMgr>.Instance.SavePublicInfo("GiftBuyTimes", giftPackId, (buyTimes + 1).ToString());
             ContextMgr contextMgr = MonoSingletonBase<ContextMgr>.Instance;
             if (contextMgr.Main != null)
             {

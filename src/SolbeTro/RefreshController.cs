@@ -7,10 +7,6 @@ namespace SolbeTro
     /// </summary>
     public class RefreshController : MonoSingletonBase<RefreshController>
     {
-        public override void Init()
-        {
-        }
-
         public void CheckRefresh()
         {
             string today = DateTime.Now.ToString("yyyyMMdd");

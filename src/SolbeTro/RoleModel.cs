@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CustomET;
 
 namespace SolbeTro
@@ -81,15 +82,7 @@ namespace SolbeTro
         /// </summary>
         public int GetRoleCount()
         {
-            int count = 0;
-            foreach (RoleInfo info in RoleList)
-            {
-                if (info.Level > 0)
-                {
-                    count++;
-                }
-            }
-            return count;
+            return RoleList.Count(info => info.Level > 0);
         }
 
         /// <summary>

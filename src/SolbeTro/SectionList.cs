@@ -5,7 +5,7 @@ namespace SolbeTro
 {
     /// <summary>
     /// 一条赛道上在用的赛段，按前后顺序。角色碰到最后一段的终点（RoadEnd）时在它后面接上下一段，
-    /// 碰到最后一段的起点（RoadStart）时回收它前面的赛段。回收的赛段隐藏起来，下次接同一模板时复用。
+    /// 碰到最后一段的起点（RoadStart）时回收它前面的赛段。回收的赛段隐藏起来，下次接同名模板时复用。
     /// </summary>
     public class SectionList
     {
@@ -19,7 +19,6 @@ namespace SolbeTro
         public List<Transform> sections = new List<Transform>();
 
         private int nextPrefab;
-        private Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
         private List<Transform> recycled = new List<Transform>();
 
         /// <summary> 是最后一段的起点，且它前面还有赛段可回收 </summary>
@@ -65,7 +64,7 @@ namespace SolbeTro
         {
             Transform prefab = prefabs[nextPrefab % prefabs.Count];
             nextPrefab++;
-            Transform section = recycled.Find(s => s != null && prefabOf[s] == prefab);
+            Transform section = recycled.Find(s => s != null && s.name == prefab.name);
             if (section != null)
             {
                 recycled.Remove(section);
@@ -74,7 +73,6 @@ namespace SolbeTro
             {
                 section = GameObject.Instantiate(prefab);
                 section.name = prefab.name;
-                prefabOf[section] = prefab;
             }
             section.position = sections.Count > 0 ? sections[sections.Count - 1].position + Vector3.right * sectionLength : startPos;
             section.gameObject.SetActive(true);

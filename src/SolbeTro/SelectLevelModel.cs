@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CustomET;
 
 namespace SolbeTro
@@ -44,15 +45,7 @@ namespace SolbeTro
         /// </summary>
         public int GetPassedLevel()
         {
-            int count = 0;
-            foreach (string type in Singleton<DBMgr>.Instance.GetPublicInfoDict("AllLevelData").Values)
-            {
-                if (type.ToInt() > 0)
-                {
-                    count++;
-                }
-            }
-            return count;
+            return Singleton<DBMgr>.Instance.GetPublicInfoDict("AllLevelData").Values.Count(type => type.ToInt() > 0);
         }
 
         /// <summary>
@@ -63,7 +56,7 @@ namespace SolbeTro
             Singleton<DBMgr>.Instance.SaveGameInfo("GameCurSelectLevel", id.ToString());
             SelectLevelUIContext context = MonoSingletonBase<ContextMgr>.Instance.SelectLevel;
             context.CurLevel = GetLevelContext(id);
-            context.CurPart = GetPartContext((id - 1) / LevelsPerPart + 1);
+            context.CurPart = GetPartContext(PartOf(id));
         }
 
         /// <summary>
@@ -107,16 +100,16 @@ namespace SolbeTro
             foreach (string key in new string[] { "Award1", "Award2", "Award3" })
             {
                 // "物品Id|数量|图标物品Id", Id 0 为空
-                string[] award = row[key].Split('|');
-                if (award[0].ToInt() == 0)
+                int[] award = row[key].ToArray<int>('|');
+                if (award[0] == 0)
                 {
                     continue;
                 }
                 AwardsContext item = new AwardsContext();
-                item.itemId = award[0].ToInt();
-                item.itemCount = award[1].ToInt();
+                item.itemId = award[0];
+                item.itemCount = award[1];
                 item.itemDesc = items[item.itemId]["Name"] + "X" + item.itemCount;
-                item.itemIconId = award[2].ToInt();
+                item.itemIconId = award[2];
                 item.itemIcon = ImageLoad.Instance.NewSprite(items[item.itemIconId]["Icon"]);
                 part.AwardItems.Add(item);
             }
@@ -133,12 +126,17 @@ namespace SolbeTro
         {
             foreach (int id in Singleton<DBMgr>.Instance.GetConfigDic("SelectLevel").Keys)
             {
-                if ((id - 1) / LevelsPerPart + 1 == partId && !IsPassLevel(id))
+                if (PartOf(id) == partId && !IsPassLevel(id))
                 {
                     return false;
                 }
             }
             return true;
+        }
+
+        private static int PartOf(int levelId)
+        {
+            return (levelId - 1) / LevelsPerPart + 1;
         }
     }
 }

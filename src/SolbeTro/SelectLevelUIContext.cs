@@ -49,7 +49,6 @@ namespace SolbeTro
                 return;
             }
             ItemUtil.Add(3, -powerCost);
-            Singleton<DBMgr>.Instance.SaveGameInfo("GameCurSelectLevel", CurLevel.Id.ToString());
             IntoGameUtil.DealWithIntoGame();
             GlobalVarMgr.loadingSceneType = LoadingType.type_runScene;
             MonoSingletonBase<SceneInMgr>.Instance.SetBackUI("SelectLevelUI");

@@ -15,10 +15,6 @@ namespace SolbeTro
         /// </summary>
         public Action GetAward;
 
-        public override void Init()
-        {
-        }
-
         /// <summary>
         /// 领取按钮
         /// </summary>

@@ -21,35 +21,32 @@ namespace DG.Tweening
         /// <summary>Kills the tweens whose id or target is targetOrId; complete first jumps them to their end.</summary>
         public static int Kill(object targetOrId, bool complete = false)
         {
-            int count = 0;
-            foreach (Tween t in TweenManager.Matching(targetOrId))
+            List<Tween> found = TweenManager.Matching(targetOrId);
+            foreach (Tween t in found)
             {
                 TweenManager.Kill(t, complete);
-                count++;
             }
-            return count;
+            return found.Count;
         }
 
         public static int Pause(object targetOrId)
         {
-            int count = 0;
-            foreach (Tween t in TweenManager.Matching(targetOrId))
-            {
-                t.isPlaying = false;
-                count++;
-            }
-            return count;
+            return SetPlaying(targetOrId, false);
         }
 
         public static int Play(object targetOrId)
         {
-            int count = 0;
-            foreach (Tween t in TweenManager.Matching(targetOrId))
+            return SetPlaying(targetOrId, true);
+        }
+
+        static int SetPlaying(object targetOrId, bool playing)
+        {
+            List<Tween> found = TweenManager.Matching(targetOrId);
+            foreach (Tween t in found)
             {
-                t.isPlaying = true;
-                count++;
+                t.isPlaying = playing;
             }
-            return count;
+            return found.Count;
         }
 
         /// <summary>Kills every tween (for a host that starts over, e.g. after EngineHost.Reset).</summary>
@@ -104,12 +101,7 @@ namespace DG.Tweening
             {
                 return;
             }
-            t.active = false;
-            Sequence s = t as Sequence;
-            if (s != null)
-            {
-                s.KillChildren();
-            }
+            t.Deactivate();
             if (t.onKill != null)
             {
                 t.onKill();
@@ -141,11 +133,7 @@ namespace DG.Tweening
                     catch (System.Exception e)
                     {
                         Debug.LogError("DOTween: a tween failed and was killed: " + e);
-                        t.active = false;
-                        if (t is Sequence s)
-                        {
-                            s.KillChildren();
-                        }
+                        t.Deactivate();
                     }
                 }
             }

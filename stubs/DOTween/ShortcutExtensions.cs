@@ -5,7 +5,7 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        static Tweener Vector3To(Transform target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
+        static TweenerCore<Vector3> Vector3To(Transform target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
             TweenerCore<Vector3> t = new TweenerCore<Vector3>(getter, setter, endValue, duration, (a, b, e) => a + (b - a) * e, (a, b) => a + b);
             t.target = target;
@@ -72,13 +72,12 @@ namespace DG.Tweening
         /// <summary>Rotates the local euler angles to endValue; Fast takes the short way round on each axis.</summary>
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            TweenerCore<Vector3> t = new TweenerCore<Vector3>(() => target.localEulerAngles, x => target.localEulerAngles = x, endValue, duration, (a, b, e) => a + (b - a) * e, (a, b) => a + b);
-            t.target = target;
+            TweenerCore<Vector3> t = Vector3To(target, () => target.localEulerAngles, x => target.localEulerAngles = x, endValue, duration);
             if (mode == RotateMode.Fast)
             {
                 t.adjustEnd = (start, end) => new Vector3(start.x + DeltaAngle(start.x, end.x), start.y + DeltaAngle(start.y, end.y), start.z + DeltaAngle(start.z, end.z));
             }
-            return TweenManager.Add(t);
+            return t;
         }
 
         static float DeltaAngle(float from, float to)
@@ -95,39 +94,33 @@ namespace DG.Tweening
             return d;
         }
 
-        /// <summary>Moves by byValue, adding only its own change each frame, so it blends with other moves.</summary>
-        public static Tweener DOBlendableMoveBy(this Transform target, Vector3 byValue, float duration)
+        // Tweens a value from zero to byValue and hands each frame's change to apply, so it blends with other tweens of the target.
+        static Tweener BlendBy(Transform target, Vector3 byValue, float duration, System.Action<Vector3> apply)
         {
             Vector3 to = Vector3.zero;
             return Vector3To(target, () => to, x =>
             {
                 Vector3 diff = x - to;
                 to = x;
-                target.position = target.position + diff;
+                apply(diff);
             }, byValue, duration);
+        }
+
+        /// <summary>Moves by byValue, adding only its own change each frame, so it blends with other moves.</summary>
+        public static Tweener DOBlendableMoveBy(this Transform target, Vector3 byValue, float duration)
+        {
+            return BlendBy(target, byValue, duration, diff => target.position = target.position + diff);
         }
 
         public static Tweener DOBlendableLocalMoveBy(this Transform target, Vector3 byValue, float duration)
         {
-            Vector3 to = Vector3.zero;
-            return Vector3To(target, () => to, x =>
-            {
-                Vector3 diff = x - to;
-                to = x;
-                target.localPosition = target.localPosition + diff;
-            }, byValue, duration);
+            return BlendBy(target, byValue, duration, diff => target.localPosition = target.localPosition + diff);
         }
 
         /// <summary>Turns by byValue (euler degrees) about the local axes, adding only its own change each frame.</summary>
         public static Tweener DOBlendableLocalRotateBy(this Transform target, Vector3 byValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 to = Vector3.zero;
-            return Vector3To(target, () => to, x =>
-            {
-                Vector3 diff = x - to;
-                to = x;
-                target.localRotation = target.localRotation * Quaternion.Euler(diff);
-            }, byValue, duration);
+            return BlendBy(target, byValue, duration, diff => target.localRotation = target.localRotation * Quaternion.Euler(diff));
         }
 
         public static int DOKill(this Component target, bool complete = false)

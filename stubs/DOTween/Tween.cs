@@ -105,6 +105,12 @@ namespace DG.Tweening
             }
         }
 
+        // Stops the tween for good (a sequence also stops its children).
+        internal virtual void Deactivate()
+        {
+            active = false;
+        }
+
         internal abstract void Startup();
 
         internal abstract void Apply(float t);
@@ -211,8 +217,9 @@ namespace DG.Tweening
             return this;
         }
 
-        internal void KillChildren()
+        internal override void Deactivate()
         {
+            active = false;
             foreach (Tween t in children)
             {
                 t.active = false;

@@ -98,7 +98,7 @@ namespace DG.Tweening
 
         public TweenParams SetLoops(int loops, LoopType? loopType = null)
         {
-            this.loops = loops < -1 ? -1 : (loops == 0 ? 1 : loops);
+            this.loops = loops;
             if (loopType != null)
             {
                 this.loopType = loopType.Value;

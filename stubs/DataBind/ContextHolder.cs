@@ -1,5 +1,6 @@
 // Stand-in for Data Bind for Unity (Slash.Unity.DataBind.Core.Presentation): ContextHolder, written for this project.
 using UnityEngine;
+using DataContext = Slash.Unity.DataBind.Core.Data.Context;
 
 namespace Slash.Unity.DataBind.Core.Presentation
 {
@@ -19,7 +20,7 @@ namespace Slash.Unity.DataBind.Core.Presentation
                     return;
                 }
                 context = value;
-                Slash.Unity.DataBind.Core.Data.Context dataContext = value as Slash.Unity.DataBind.Core.Data.Context;
+                DataContext dataContext = value as DataContext;
                 if (dataContext != null)
                 {
                     dataContext.Init();
@@ -33,7 +34,7 @@ namespace Slash.Unity.DataBind.Core.Presentation
 
         void OnEnable()
         {
-            Slash.Unity.DataBind.Core.Data.Context dataContext = context as Slash.Unity.DataBind.Core.Data.Context;
+            DataContext dataContext = context as DataContext;
             if (dataContext != null)
             {
                 dataContext.OnShow();
@@ -42,7 +43,7 @@ namespace Slash.Unity.DataBind.Core.Presentation
 
         void OnDisable()
         {
-            Slash.Unity.DataBind.Core.Data.Context dataContext = context as Slash.Unity.DataBind.Core.Data.Context;
+            DataContext dataContext = context as DataContext;
             if (dataContext != null)
             {
                 dataContext.OnHide();

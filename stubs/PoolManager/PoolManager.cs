@@ -32,14 +32,10 @@ namespace PathologicalGames
             return pools.ContainsKey(poolName);
         }
 
-        /// <summary>Makes a GameObject named poolName holding a new SpawnPool, which registers under that name.</summary>
+        /// <summary>Makes a GameObject named poolName holding a new SpawnPool, which registers under that name as it wakes.</summary>
         public SpawnPool Create(string poolName)
         {
-            GameObject owner = new GameObject(poolName);
-            SpawnPool pool = owner.AddComponent<SpawnPool>();
-            pool.poolName = poolName;
-            Add(pool);
-            return pool;
+            return new GameObject(poolName).AddComponent<SpawnPool>();
         }
 
         internal void Add(SpawnPool pool)

@@ -65,7 +65,8 @@ namespace UnityEngine
         [NonSerialized] readonly Dictionary<int, int> ints = new Dictionary<int, int>();
         [NonSerialized] readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         [NonSerialized] readonly Dictionary<int, string> current = new Dictionary<int, string>();
-        [NonSerialized] List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+        // Made from the controller's types when first needed (a copy made by Instantiate gets its own).
+        [NonSerialized] List<StateMachineBehaviour> behaviours;
         RuntimeAnimatorController controller;
         public float speed = 1f;
         public bool applyRootMotion;
@@ -80,24 +81,27 @@ namespace UnityEngine
                 ints.Clear();
                 floats.Clear();
                 current.Clear();
-                ResetBehaviours();
+                behaviours = null;
             }
         }
 
-        internal void ResetBehaviours()
+        List<StateMachineBehaviour> Behaviours
         {
-            behaviours = new List<StateMachineBehaviour>();
-            if (controller is not null)
+            get
             {
-                foreach (Type t in controller.behaviourTypes)
+                if (behaviours is null)
                 {
-                    behaviours.Add((StateMachineBehaviour)Cloner.NewInstance(t));
+                    behaviours = controller is null
+                        ? new List<StateMachineBehaviour>()
+                        : controller.behaviourTypes.ConvertAll(t => (StateMachineBehaviour)Cloner.NewInstance(t));
                 }
+                return behaviours;
             }
         }
 
         public T AddBehaviour<T>() where T : StateMachineBehaviour, new()
         {
+            List<StateMachineBehaviour> list = Behaviours; // made before T joins the controller, so T is not made twice
             if (controller is null)
             {
                 controller = new RuntimeAnimatorController();
@@ -105,14 +109,14 @@ namespace UnityEngine
             }
             controller.behaviourTypes.Add(typeof(T));
             T b = new T();
-            behaviours.Add(b);
+            list.Add(b);
             return b;
         }
 
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour
         {
             List<T> found = new List<T>();
-            foreach (StateMachineBehaviour b in behaviours)
+            foreach (StateMachineBehaviour b in Behaviours)
             {
                 if (b is T t)
                 {
@@ -173,28 +177,29 @@ namespace UnityEngine
         public void EnterState(string stateName, int layer = 0)
         {
             current[layer] = stateName;
-            AnimatorStateInfo info = new AnimatorStateInfo(stateName);
-            foreach (StateMachineBehaviour b in behaviours.ToArray())
-            {
-                try
-                {
-                    b.OnStateEnter(this, info, layer);
-                }
-                catch (Exception e)
-                {
-                    Engine.Report(e);
-                }
-            }
+            Notify(stateName, layer, true);
         }
 
         public void ExitState(string stateName, int layer = 0)
         {
+            Notify(stateName, layer, false);
+        }
+
+        void Notify(string stateName, int layer, bool enter)
+        {
             AnimatorStateInfo info = new AnimatorStateInfo(stateName);
-            foreach (StateMachineBehaviour b in behaviours.ToArray())
+            foreach (StateMachineBehaviour b in Behaviours.ToArray())
             {
                 try
                 {
-                    b.OnStateExit(this, info, layer);
+                    if (enter)
+                    {
+                        b.OnStateEnter(this, info, layer);
+                    }
+                    else
+                    {
+                        b.OnStateExit(this, info, layer);
+                    }
                 }
                 catch (Exception e)
                 {

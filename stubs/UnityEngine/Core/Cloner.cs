@@ -48,10 +48,6 @@ namespace UnityEngine
             foreach (Component[] pair in pairs)
             {
                 CopyFields(pair[0], pair[1], map);
-                if (pair[1] is Animator animator)
-                {
-                    animator.ResetBehaviours();
-                }
             }
             Transform t = root.transform;
             Transform st = source.transform;

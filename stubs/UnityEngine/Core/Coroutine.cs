@@ -104,11 +104,7 @@ namespace UnityEngine
                 }
                 else if (y is Coroutine || y is IEnumerator)
                 {
-                    Coroutine other = y as Coroutine;
-                    if (other is null)
-                    {
-                        other = nested = Start(owner, (IEnumerator)y, null);
-                    }
+                    Coroutine other = y as Coroutine ?? (nested = Start(owner, (IEnumerator)y, null));
                     if (other is null || other.done)
                     {
                         continue;
@@ -132,7 +128,7 @@ namespace UnityEngine
 
         internal bool ReadyAfterUpdate()
         {
-            if (done || Engine.frameCount < frame)
+            if (Engine.frameCount < frame)
             {
                 return false;
             }

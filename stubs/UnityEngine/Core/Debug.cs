@@ -14,25 +14,26 @@ namespace UnityEngine
     // Each line goes to the console and to Application.logMessageReceived.
     public static class Debug
     {
-        internal static void Write(LogType type, string message)
+        internal static void Write(LogType type, object message)
         {
-            Console.WriteLine(type == LogType.Log ? message : type + ": " + message);
-            Application.RaiseLog(message, type);
+            string text = message?.ToString() ?? "Null";
+            Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
+            Application.RaiseLog(text, type);
         }
 
         public static void Log(object message)
         {
-            Write(LogType.Log, message?.ToString() ?? "Null");
+            Write(LogType.Log, message);
         }
 
         public static void LogWarning(object message)
         {
-            Write(LogType.Warning, message?.ToString() ?? "Null");
+            Write(LogType.Warning, message);
         }
 
         public static void LogError(object message)
         {
-            Write(LogType.Error, message?.ToString() ?? "Null");
+            Write(LogType.Error, message);
         }
     }
 }

@@ -64,7 +64,7 @@ namespace UnityEngine
 
         internal static void Report(Exception e)
         {
-            Debug.Write(LogType.Exception, e.ToString());
+            Debug.Write(LogType.Exception, e);
         }
 
         // Sends Awake/OnEnable (or OnDisable) down the hierarchy whose active state just changed.
@@ -116,17 +116,8 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is MonoBehaviour mb)
-                {
-                    mb.Deactivate(true);
-                    if (mb.awoken)
-                    {
-                        mb.Send("OnDestroy");
-                    }
-                    behaviours.Remove(mb);
-                    invokes.RemoveAll(i => i.owner == mb);
-                }
-                c.destroyed = true;
+                (c as MonoBehaviour)?.Deactivate(true);
+                Dispose(c);
                 c.gameObject.components.Remove(c);
             }
             else
@@ -154,17 +145,7 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
-                if (c is MonoBehaviour mb)
-                {
-                    mb.StopAllCoroutines();
-                    if (mb.awoken && !mb.destroyed)
-                    {
-                        mb.Send("OnDestroy");
-                    }
-                    behaviours.Remove(mb);
-                    invokes.RemoveAll(i => i.owner == mb);
-                }
-                c.destroyed = true;
+                Dispose(c);
             }
             go.destroyed = true;
             objects.Remove(go);
@@ -172,6 +153,22 @@ namespace UnityEngine
             {
                 Kill(child.gameObject);
             }
+        }
+
+        // A component's end: a behaviour's coroutines stop, it gets OnDestroy (if it woke) and leaves the registries.
+        static void Dispose(Component c)
+        {
+            if (c is MonoBehaviour mb)
+            {
+                mb.StopAllCoroutines();
+                if (mb.awoken && !mb.destroyed)
+                {
+                    mb.Send("OnDestroy");
+                }
+                behaviours.Remove(mb);
+                invokes.RemoveAll(i => i.owner == mb);
+            }
+            c.destroyed = true;
         }
 
         // Destroys every root object of the given scenes at once.
@@ -186,14 +183,9 @@ namespace UnityEngine
             }
         }
 
-        static MonoBehaviour[] Snapshot()
-        {
-            return behaviours.ToArray();
-        }
-
         static void RunStarts()
         {
-            foreach (MonoBehaviour b in Snapshot())
+            foreach (MonoBehaviour b in behaviours.ToArray())
             {
                 if (b.live && !b.started && !b.destroyed)
                 {
@@ -205,7 +197,7 @@ namespace UnityEngine
 
         static void Broadcast(string message)
         {
-            foreach (MonoBehaviour b in Snapshot())
+            foreach (MonoBehaviour b in behaviours.ToArray())
             {
                 if (b.live && b.started && !b.destroyed)
                 {
@@ -243,6 +235,18 @@ namespace UnityEngine
             }
         }
 
+        // Steps the coroutines (running at the start of this pass) whose wait is over.
+        static void Resume(Predicate<Coroutine> ready)
+        {
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                if (!co.done && ready(co))
+                {
+                    co.Step();
+                }
+            }
+        }
+
         internal static void Frame()
         {
             inFrame = true;
@@ -264,35 +268,17 @@ namespace UnityEngine
                 Broadcast("FixedUpdate");
                 inFixed = false;
                 fixedSteps++;
-                foreach (Coroutine co in coroutines.ToArray())
-                {
-                    if (!co.done && co.wait == Coroutine.Wait.Fixed && fixedSteps > co.fixedStep)
-                    {
-                        co.Step();
-                    }
-                }
+                Resume(co => co.wait == Coroutine.Wait.Fixed && fixedSteps > co.fixedStep);
             }
             RunStarts();
             Broadcast("Update");
             RunInvokes();
-            foreach (Coroutine co in coroutines.ToArray())
-            {
-                if (co.ReadyAfterUpdate())
-                {
-                    co.Step();
-                }
-            }
+            Resume(co => co.ReadyAfterUpdate());
             EngineHost.RaiseFrameUpdated();
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
             inEndPhase = true;
-            foreach (Coroutine co in coroutines.ToArray())
-            {
-                if (!co.done && co.wait == Coroutine.Wait.EndOfFrame && frameCount >= co.frame)
-                {
-                    co.Step();
-                }
-            }
+            Resume(co => co.wait == Coroutine.Wait.EndOfFrame && frameCount >= co.frame);
             inEndPhase = false;
             for (bool any = true; any;)
             {
@@ -360,17 +346,13 @@ namespace UnityEngine
 
         internal static void RaiseFrameUpdated()
         {
-            Action handler = FrameUpdated;
-            if (handler is not null)
+            try
             {
-                try
-                {
-                    handler();
-                }
-                catch (Exception e)
-                {
-                    Engine.Report(e);
-                }
+                FrameUpdated?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Engine.Report(e);
             }
         }
 
@@ -383,7 +365,7 @@ namespace UnityEngine
         {
             for (int i = 0; i < count; i++)
             {
-                Engine.Frame();
+                Frame();
             }
         }
 
@@ -393,7 +375,7 @@ namespace UnityEngine
             double passed = 0;
             while (passed + 1e-5 < seconds)
             {
-                passed += Engine.timeScale > 0f ? EngineHost.FrameStep * Engine.timeScale : EngineHost.FrameStep;
+                passed += FrameStep * (Engine.timeScale > 0f ? Engine.timeScale : 1f);
                 Engine.Frame();
             }
         }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): GameObject and SendMessageOptions, written for this project.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -133,14 +132,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    return t;
-                }
-            }
-            return default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public Component GetComponent(Type type)
@@ -254,14 +246,9 @@ namespace UnityEngine
             bool received = false;
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour mb && !mb.destroyed)
+                if (c is MonoBehaviour mb && !mb.destroyed && mb.Send(methodName, value))
                 {
-                    MethodInfo m = Messages.Find(mb.GetType(), methodName, value);
-                    if (m is not null)
-                    {
-                        received = true;
-                        Messages.Call(mb, m, value);
-                    }
+                    received = true;
                 }
             }
             return received;

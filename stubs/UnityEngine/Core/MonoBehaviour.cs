@@ -55,13 +55,15 @@ namespace UnityEngine
             }
         }
 
-        internal void Send(string message)
+        // Calls the message if this behaviour has it; false if it has not.
+        internal bool Send(string message, object value = null)
         {
-            MethodInfo m = Messages.Find(GetType(), message, null);
+            MethodInfo m = Messages.Find(GetType(), message, value);
             if (m is not null)
             {
-                Messages.Call(this, m, null);
+                Messages.Call(this, m, value);
             }
+            return m is not null;
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -88,31 +90,24 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine)
         {
-            foreach (Coroutine co in Engine.coroutines.ToArray())
-            {
-                if (co.owner == this && co.routine == routine)
-                {
-                    co.Stop();
-                }
-            }
+            StopCoroutines(co => co.routine == routine);
         }
 
         public void StopCoroutine(string methodName)
         {
-            foreach (Coroutine co in Engine.coroutines.ToArray())
-            {
-                if (co.owner == this && co.methodName == methodName)
-                {
-                    co.Stop();
-                }
-            }
+            StopCoroutines(co => co.methodName == methodName);
         }
 
         public void StopAllCoroutines()
         {
+            StopCoroutines(co => true);
+        }
+
+        void StopCoroutines(Predicate<Coroutine> which)
+        {
             foreach (Coroutine co in Engine.coroutines.ToArray())
             {
-                if (co.owner == this)
+                if (co.owner == this && which(co))
                 {
                     co.Stop();
                 }

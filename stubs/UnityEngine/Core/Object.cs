@@ -93,11 +93,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (target is Component c)
-            {
-                go = c.gameObject;
-            }
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go is not null && !go.destroyed && !go.isAsset)
             {
                 go.transform.root.gameObject.ownScene = Engine.DdolScene;

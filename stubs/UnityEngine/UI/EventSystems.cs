@@ -89,9 +89,9 @@ namespace UnityEngine.EventSystems
             {
                 return found;
             }
-            foreach (Component c in target.GetComponents<Component>())
+            foreach (T h in target.GetComponents<T>())
             {
-                if (c is T h && (!(c is Behaviour b) || b.enabled))
+                if (!(h is Behaviour b) || b.enabled)
                 {
                     found.Add(h);
                 }

@@ -8,18 +8,14 @@ namespace UnityEngine
         // The world-space box that holds the collider.
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
-        // The world AABB of a local box, through every parent's scale, rotation and position.
+        // The world AABB of a local box: its eight corners through the transform.
         internal Bounds WorldBounds(Vector3 localCenter, Vector3 localSize)
         {
             Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
             Vector3 max = -min;
             for (int i = 0; i < 8; i++)
             {
-                Vector3 p = localCenter + Vector3.Scale(localSize * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    p = t.localRotation * Vector3.Scale(t.localScale, p) + t.localPosition;
-                }
+                Vector3 p = transform.TransformPoint(localCenter + Vector3.Scale(localSize * 0.5f, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1)));
                 min = Vector3.Min(min, p);
                 max = Vector3.Max(max, p);
             }
@@ -45,14 +41,9 @@ namespace UnityEngine
         {
             get
             {
-                Bounds box = WorldBounds(center, Vector3.zero);
-                Vector3 s = Vector3.one;
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    s = Vector3.Scale(s, t.localScale);
-                }
+                Vector3 s = transform.lossyScale;
                 float r = radius * MathF.Max(MathF.Abs(s.x), MathF.Max(MathF.Abs(s.y), MathF.Abs(s.z)));
-                return new Bounds(box.center, Vector3.one * (2f * r));
+                return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
             }
         }
     }

@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Gradient and its keys, written for this project.
+using System;
+
 namespace UnityEngine
 {
     public struct GradientColorKey
@@ -31,34 +33,26 @@ namespace UnityEngine
         public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
         public GradientAlphaKey[] alphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
-
         // Colour and alpha are blended linearly between the keys around time and held past the ends.
         public Color Evaluate(float time)
         {
+            int i = Segment(colorKeys.Length, k => colorKeys[k].time, time, out float t);
+            Color c = Color.Lerp(colorKeys[i].color, colorKeys[Math.Min(i + 1, colorKeys.Length - 1)].color, t);
+            int j = Segment(alphaKeys.Length, k => alphaKeys[k].time, time, out float u);
+            c.a = Mathf.Lerp(alphaKeys[j].alpha, alphaKeys[Math.Min(j + 1, alphaKeys.Length - 1)].alpha, u);
+            return c;
+        }
+
+        // The last key at or before time (else the first), and how far time is on to the next key (0 past the ends).
+        static int Segment(int count, Func<int, float> timeOf, float time, out float along)
+        {
             int i = 0;
-            while (i < colorKeys.Length - 1 && colorKeys[i + 1].time < time)
+            while (i < count - 1 && timeOf(i + 1) < time)
             {
                 i++;
             }
-            Color c = colorKeys[i].color;
-            if (i < colorKeys.Length - 1 && time > colorKeys[i].time)
-            {
-                GradientColorKey k0 = colorKeys[i], k1 = colorKeys[i + 1];
-                c = Color.Lerp(k0.color, k1.color, (time - k0.time) / (k1.time - k0.time));
-            }
-            int j = 0;
-            while (j < alphaKeys.Length - 1 && alphaKeys[j + 1].time < time)
-            {
-                j++;
-            }
-            float a = alphaKeys[j].alpha;
-            if (j < alphaKeys.Length - 1 && time > alphaKeys[j].time)
-            {
-                GradientAlphaKey a0 = alphaKeys[j], a1 = alphaKeys[j + 1];
-                a = Mathf.Lerp(a0.alpha, a1.alpha, (time - a0.time) / (a1.time - a0.time));
-            }
-            c.a = a;
-            return c;
+            along = i < count - 1 && time > timeOf(i) ? (time - timeOf(i)) / (timeOf(i + 1) - timeOf(i)) : 0f;
+            return i;
         }
     }
 }

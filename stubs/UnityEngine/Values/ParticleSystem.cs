@@ -4,30 +4,29 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying;
-        public bool isStopped = true;
+
+        public bool isStopped
+        {
+            get { return !isPlaying; }
+        }
 
         // As in Unity, Play and Stop also act on the particle systems of the children by default.
         public void Play(bool withChildren = true)
         {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.isPlaying = true;
-                ps.isStopped = false;
-            }
+            SetPlaying(true, withChildren);
         }
 
         public void Stop(bool withChildren = true)
         {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.isPlaying = false;
-                ps.isStopped = true;
-            }
+            SetPlaying(false, withChildren);
         }
 
-        ParticleSystem[] Systems(bool withChildren)
+        void SetPlaying(bool playing, bool withChildren)
         {
-            return withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
+            foreach (ParticleSystem ps in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this })
+            {
+                ps.isPlaying = playing;
+            }
         }
     }
 }
