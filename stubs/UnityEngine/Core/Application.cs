@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public static string bundleIdentifier
         {
-            get { return "com.solbetro.game"; }
+            get { return "com.example.runner"; }
         }
 
         public static string dataPath
