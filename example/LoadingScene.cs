@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Devdog.InventorySystem.UI;
 using RenderHeads.Media.AVProVideo;
 using Slash.Unity.DataBind.Core.Presentation;
 using SolbeTro;
@@ -85,7 +86,15 @@ public static class LoadingScene
     /// </summary>
     public static void BuildUI()
     {
-        new GameObject("Canvas");
+        GameObject canvas = new GameObject("Canvas");
+        WinManager winManager = Child(canvas, "WinManager").AddComponent<WinManager>();
+        for (int i = 0; i <= WinManager.WindowType.Type3; i++)
+        {
+            GameObject window = Child(canvas, "WinManager/Win" + i);
+            window.AddComponent<ContextHolder>().Context = new WinContext();
+            winManager.Winss.Add(window.AddComponent<UIWindow>());
+            window.SetActive(false);
+        }
         GameObject manager = new GameObject("UIManager");
         manager.SetActive(false);
         ContextHolder holder = manager.AddComponent<ContextHolder>();

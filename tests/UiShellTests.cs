@@ -22,19 +22,6 @@ public partial class UiShellTests : GameTest
         get { return Singleton<DBMgr>.Instance; }
     }
 
-    /// <summary>The message window's view: keeps what WinManager hands its context.</summary>
-    private class MessageWinContext : Context
-    {
-        public object shown;
-        public Action confirm;
-
-        public override void Update(object arg, Action callback)
-        {
-            shown = arg;
-            confirm = callback;
-        }
-    }
-
     /// <summary>The UI scene as the loading screen leaves it (UIManager started, page set).</summary>
     private static UIContext UiScene()
     {
@@ -44,7 +31,7 @@ public partial class UiShellTests : GameTest
         return MonoSingletonBase<ContextMgr>.Instance.UI;
     }
 
-    /// <summary>The pop-up managers: five gift pack windows and four message windows, hidden.</summary>
+    /// <summary>The gift pack manager with five hidden windows, and the UI scene's window manager.</summary>
     private static void BuildWindows(out PopWinManager pop, out WinManager win)
     {
         GameObject root = new GameObject("Windows");
@@ -57,19 +44,12 @@ public partial class UiShellTests : GameTest
             pop.GiftPacks.Add(w.AddComponent<UIWindow>());
             w.SetActive(false);
         }
-        win = root.AddComponent<WinManager>();
-        for (int i = 0; i < 4; i++)
-        {
-            GameObject w = Child(root, "Win" + i);
-            w.AddComponent<ContextHolder>().Context = new MessageWinContext();
-            win.Winss.Add(w.AddComponent<UIWindow>());
-            w.SetActive(false);
-        }
+        win = MonoSingletonBase<WinManager>.Instance;
     }
 
-    private static MessageWinContext WinContext(WinManager win, int page)
+    private static WinContext Message(WinManager win, int page)
     {
-        return (MessageWinContext)win.Winss[page].GetComponent<ContextHolder>().Context;
+        return (WinContext)win.Winss[page].GetComponent<ContextHolder>().Context;
     }
 
     /// <summary>The panel holder with the awards panel (a hidden item template with Icon and Desc).</summary>
@@ -397,7 +377,7 @@ public partial class UiShellTests : GameTest
         shop.shopItems[0].ClickBuyBtn();
         Assert.Equal(new[] { "init", "pay:0101" }, AndroidDevice.Calls);
         Assert.True(win.Winss[0].isVisible);
-        Assert.Equal("支付失败", WinContext(win, 0).shown);
+        Assert.Equal("支付失败", Message(win, 0).Text);
         Assert.Equal("0", Db.GetGameInfo("Gold"));
         Assert.Equal("0", Db.GetPublicInfoDict("GiftBuyTimes")[1]);
         Assert.False(shop.shopItems[0].isBought);
@@ -465,8 +445,14 @@ public partial class UiShellTests : GameTest
         ui.PartnerPieceCount = 10;
         partner.UpLevel();
         Assert.True(win.Winss[WinManager.WindowType.Type3].isVisible);
-        Assert.Equal(new List<int> { 120000, 10 }, WinContext(win, 3).shown);
-        WinContext(win, 3).confirm();
+        Assert.Equal(new List<int> { 120000, 10 }, Message(win, 3).Values);
+        Message(win, 3).ClickClose();
+        Assert.False(win.Winss[3].isVisible);
+        Assert.Equal(1, partner.Level);
+        Assert.Equal(10, ui.PartnerPieceCount);
+        partner.UpLevel();
+        Message(win, 3).ClickOk();
+        Assert.False(win.Winss[3].isVisible);
         Assert.Equal(2, partner.Level);
         Assert.Equal("0", Db.GetGameInfo("PartnerPieceCount"));
         Assert.Equal("0", Db.GetGameInfo("Gold"));
@@ -490,7 +476,7 @@ public partial class UiShellTests : GameTest
         Assert.Equal("解锁", partner.BtnText);
 
         partner.UpLevel();
-        Assert.Equal("碎片不足！", WinContext(win, 0).shown);
+        Assert.Equal("碎片不足！", Message(win, 0).Text);
         Assert.Equal(0, partner.Level);
 
         partner.PieceTotal = 12;

@@ -131,10 +131,10 @@ public partial class UiShellTests
         int calls = 0;
         UIManager.Tip("体力不足", () => calls++);
         Assert.True(win.Winss[0].isVisible);
-        Assert.Equal("体力不足", WinContext(win, 0).shown);
-        win.CloseWin(0);
+        Assert.Equal("体力不足", Message(win, 0).Text);
+        Message(win, 0).ClickOk();
         Assert.False(win.Winss[0].isVisible);
-        win.CloseWin(0);
+        Message(win, 0).ClickClose();
         Assert.Equal(1, calls);
 
         UIManager.Tip("再试一次", () => calls += 10);
