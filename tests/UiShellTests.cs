@@ -149,6 +149,15 @@ public partial class UiShellTests : GameTest
         return view;
     }
 
+    /// <summary>The partner page shown, its view holding a new partner context as the scene makes it.</summary>
+    private static PartnerContext PartnerPage(UIContext ui)
+    {
+        ui.SetPage("PartnerUI");
+        ContextHolder holder = new GameObject("PartnerUI").AddComponent<ContextHolder>();
+        holder.Context = new PartnerContext();
+        return (PartnerContext)holder.Context;
+    }
+
     // Job 15
     [Fact]
     public void PagesKeepHistoryWalkBackSaveBoundValuesAndEscapeExits()
@@ -446,11 +455,15 @@ public partial class UiShellTests : GameTest
         WinManager win;
         BuildWindows(out pop, out win);
         Db.SavePublicInfo("PartnerLevel", 1, "1");
-        PartnerItemContext partner = new PartnerItemContext { Index = 1, Id = 21001, Trait = 2 };
-        partner.Level = 1;
-        partner.PieceTotal = 15;
-        partner.UpdateLevel();
-        Assert.Equal("升级", partner.BtnText);
+        Db.SavePublicInfo("PartnerPiece", 1, "15");
+        Db.SavePublicInfo("PartnerPiece", 2, "5");
+        PartnerContext page = PartnerPage(ui);
+        Assert.Equal(new[] { "飞鸟伙伴", "火鸟伙伴" }, page.partnerItems.Select(p => p.Name));
+        Assert.Equal(new[] { 1, 0 }, page.partnerItems.Select(p => p.Level));
+        Assert.Equal(new[] { 15, 5 }, page.partnerItems.Select(p => p.PieceTotal));
+        Assert.Equal(new[] { "升级", "解锁" }, page.partnerItems.Select(p => p.BtnText));
+        PartnerItemContext partner = page.partnerItems[0];
+        Assert.Equal("partner1", partner.IconImg.name);
         Assert.Equal(20, partner.PieceCount);
         Assert.Equal(1000, partner.GoldCount);
         Assert.Equal("攻击+10%", partner.Gift1);
@@ -483,17 +496,14 @@ public partial class UiShellTests : GameTest
         PopWinManager pop;
         WinManager win;
         BuildWindows(out pop, out win);
-        PartnerItemContext partner = new PartnerItemContext { Index = 2, Id = 21002, Trait = 1 };
-        partner.IsOpen = false;
-        partner.PieceTotal = 5;
-        partner.UpdateLevel();
-        Assert.Equal("解锁", partner.BtnText);
-
+        Db.SavePublicInfo("PartnerPiece", 2, "5");
+        PartnerItemContext partner = PartnerPage(ui).partnerItems[1];
         partner.UpLevel();
         Assert.Equal("碎片不足！", WinContext(win, 0).shown);
         Assert.Equal(0, partner.Level);
 
-        partner.PieceTotal = 12;
+        ItemUtil.Add(31002, 7);
+        partner = PartnerPage(ui).partnerItems[1];
         partner.UpLevel();
         Assert.Equal(1, partner.Level);
         Assert.Equal("升级", partner.BtnText);

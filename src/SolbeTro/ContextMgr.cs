@@ -49,6 +49,7 @@ namespace SolbeTro
         public RoleContext Role;
 
         private ShopContext shop;
+        private PartnerContext partner;
         private TimeLimitsTaskContext timeLimitsTask;
         private SelectLevelUIContext selectLevel;
 
@@ -69,6 +70,19 @@ namespace SolbeTro
             {
                 shop = value;
                 Singleton<ShopModel>.Instance.Init();
+            }
+        }
+
+        /// <summary>
+        /// 伙伴界面数据集：每个登记的数据集由 PartnerModel.Init 填充
+        /// </summary>
+        public PartnerContext Partner
+        {
+            get { return partner; }
+            set
+            {
+                partner = value;
+                Singleton<PartnerModel>.Instance.Init();
             }
         }
 

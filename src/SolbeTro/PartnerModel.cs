@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using CustomET;
+using Slash.Unity.DataBind.Core.Data;
 
 namespace SolbeTro
 {
@@ -10,6 +11,35 @@ namespace SolbeTro
     /// </summary>
     public class PartnerModel : Singleton<PartnerModel>
     {
+        /// <summary>
+        /// 按保存的伙伴序号填充登记的伙伴界面：名称、图标、品质取 Item 表的伙伴（21000 + 序号），碎片是 31000 + 序号
+        /// </summary>
+        public void Init()
+        {
+            DBMgr db = Singleton<DBMgr>.Instance;
+            Dictionary<int, Dictionary<string, string>> items = db.GetConfigDic("Item");
+            Dictionary<int, string> pieces = db.GetPublicInfoDict("PartnerPiece");
+            Collection<PartnerItemContext> partnerItems = MonoSingletonBase<ContextMgr>.Instance.Partner.partnerItems;
+            partnerItems.Clear();
+            foreach (KeyValuePair<int, string> kv in db.GetPublicInfoDict("PartnerLevel"))
+            {
+                Dictionary<string, string> item = items[21000 + kv.Key];
+                PartnerItemContext partner = new PartnerItemContext();
+                partner.Index = kv.Key;
+                partner.Id = 21000 + kv.Key;
+                partner.PieceId = 31000 + kv.Key;
+                partner.Trait = item["Trait"].ToInt();
+                partner.Name = item["Name"];
+                partner.IconImg = ImageLoad.Instance.NewSprite(item["Icon"]);
+                // 未拥有（0 级）的按钮是解锁，等级大于 0 时 Level 把它打开
+                partner.IsOpen = false;
+                partner.Level = kv.Value.ToInt();
+                partner.PieceTotal = pieces[kv.Key].ToInt();
+                partner.UpdateLevel();
+                partnerItems.Add(partner);
+            }
+        }
+
         /// <summary>
         /// 升到下一级的花费与加成：PieceCount, GoldCount, Gift1..3, Gift1Count..Gift3Count
         /// </summary>
