@@ -34,10 +34,21 @@ public static class LoadingScene
     }
 
     /// <summary>
-    /// The Loading scene: CanvasLoading with LoadingUIControl, its logo, movie player, the plain
-    /// panel (LoadingNormal) and the bear race (LoadingGame).
+    /// The Loading scene: the PayManage object, whose Awake starts the SDK init with its signature
+    /// check, then the loading screens that wait for that init.
     /// </summary>
     public static void Build()
+    {
+        new GameObject("PayManage").AddComponent<PayBuildPayManage>();
+        BuildScreens();
+    }
+
+    /// <summary>
+    /// The Loading scene without PayManage (tests build it behind the check): CanvasLoading with
+    /// LoadingUIControl, its logo, movie player, the plain panel (LoadingNormal) and the bear race
+    /// (LoadingGame).
+    /// </summary>
+    public static void BuildScreens()
     {
         new GameObject("EventSystem");
         GameObject canvas = new GameObject("CanvasLoading");

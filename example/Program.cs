@@ -1,5 +1,4 @@
 using System;
-using CustomET;
 using SolbeTro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,7 +6,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Starts the game as Unity would: loads the first scene (Loading) and runs the frame loop until
-/// the loading screen has handed over to the UI scene, printing what the screen shows.
+/// the game quits, printing what the screen shows and what the device was asked. The SDK init's
+/// signature check refuses this stand-in device, so the game quits during the first loading screen.
 /// </summary>
 public static class Program
 {
@@ -16,6 +16,7 @@ public static class Program
         PayBuildPayManage.exchangeServer = "127.0.0.1:8090";
         LoadingScene.Register();
         SceneManager.LoadScene("Loading");
+        Console.WriteLine("[{0,6:F2}s] scene Loading built, the SDK init reached the device: {1}", Time.time, string.Join(", ", AndroidDevice.Calls));
         Transform canvas = GameObject.Find("CanvasLoading").transform;
         GameObject logo = canvas.Find("Image").gameObject;
         Text progress = canvas.Find("LoadingPanel/PanelNormal/Slider/Text").GetComponent<Text>();
@@ -28,21 +29,17 @@ public static class Program
             string now = "scene " + scene + (logo.activeInHierarchy ? ", logo shown" : "")
                 + (canvas.Find("MoviePlayer").gameObject.activeInHierarchy ? ", intro playing" : "")
                 + (percent > 0 && scene == "Loading" ? ", loading " + percent / 10 * 10 + "%" : "");
-            if (scene == "UI")
-            {
-                now += ", page " + MonoSingletonBase<ContextMgr>.Instance.UI.Page;
-            }
             if (now != shown)
             {
                 Console.WriteLine("[{0,6:F2}s] {1}", Time.time, now);
                 shown = now;
             }
-            if (scene == "UI")
-            {
-                return;
-            }
         }
-        Console.WriteLine("the loading screen did not hand over to the UI scene");
-        Environment.Exit(1);
+        if (!Application.IsQuitRequested)
+        {
+            Console.WriteLine("the game did not quit");
+            Environment.Exit(1);
+        }
+        Console.WriteLine("[{0,6:F2}s] the game quit: the signature check refused this device (device calls: {1})", Time.time, string.Join(", ", AndroidDevice.Calls));
     }
 }

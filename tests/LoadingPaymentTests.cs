@@ -20,6 +20,7 @@ public class LoadingPaymentTests : GameTest
     public void RunLoadingPlaysTheIntroStagesTheBarPaysTheWonBetTakesThePhotoAndStartsTheRun()
     {
         LoadingScene.Register();
+        SceneManager.RegisterScene("Loading", LoadingScene.BuildScreens);
         SceneManager.RegisterScene("RunScene", BuildRunScene);
         SceneManager.LoadScene("UI");
         EngineHost.Frame();
@@ -86,6 +87,7 @@ public class LoadingPaymentTests : GameTest
     public void ALostBetNamesTheWinnerAndPaysNoGold()
     {
         LoadingScene.Register();
+        SceneManager.RegisterScene("Loading", LoadingScene.BuildScreens);
         SceneManager.RegisterScene("RunScene", BuildRunScene);
         SceneManager.LoadScene("UI");
         EngineHost.Frame();
@@ -118,6 +120,7 @@ public class LoadingPaymentTests : GameTest
     public void PlainLoadingSkipsTheLogoAndIntroAfterTheFirstEntry()
     {
         LoadingScene.Register();
+        SceneManager.RegisterScene("Loading", LoadingScene.BuildScreens);
         GlobalVarMgr.loadingSceneType = LoadingType.type_UIScene;
         GlobalVarMgr.FirstEnter = false;
         SceneManager.LoadScene("Loading");
@@ -170,23 +173,9 @@ public class LoadingPaymentTests : GameTest
     }
 
     [Fact]
-    public void SdkInitReadsTheAppIdAndQuitsOnTheStandInDevicesSignature()
-    {
-        PayBuildPayManage manage = PayBuildPayManage.Instance;
-        manage.Init();
-        EngineHost.Frames(2);
-
-        Assert.Equal(new List<string> { "init" }, AndroidDevice.Calls);
-        Assert.True(manage.isInitCallBacked);
-        Assert.Equal("300000000001", manage.appid);
-        Assert.True(Application.IsQuitRequested);
-    }
-
-    [Fact]
     public void PayIsAnsweredUnpaidUnlessTheDevicePaysAndEachAnswerReachesItsCallbackOnce()
     {
         PayBuildPayManage manage = PayBuildPayManage.Instance;
-        manage.Init();
         List<string> results = new List<string>();
 
         manage.Pay(3, r => results.Add(r));

@@ -1,21 +1,25 @@
+using System.Collections.Generic;
 using SolbeTro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 public class StartTests : GameTest
 {
     [Fact]
-    public void LoadingScreenHandsOverToTheUiSceneOnMainUi()
+    public void SignatureCheckRefusesTheDeviceAndQuitsDuringTheFirstLoadingScreenWithoutAnyPay()
     {
         LoadingScene.Register();
         SceneManager.LoadScene("Loading");
-        Text progress = GameObject.Find("CanvasLoading").transform.Find("LoadingPanel/PanelNormal/Slider/Text").GetComponent<Text>();
-        EngineHost.RunSeconds(12f);
-        Assert.Equal("100%", progress.text);
-        Assert.Equal("UI", SceneManager.GetActiveScene().name);
-        Assert.Null(GameObject.Find("CanvasLoading"));
-        Assert.Equal("MainUI", MonoSingletonBase<ContextMgr>.Instance.UI.Page);
+        PayBuildPayManage manage = GameObject.Find("PayManage").GetComponent<PayBuildPayManage>();
+        Assert.Equal(new List<string> { "init" }, AndroidDevice.Calls);
+        Assert.True(manage.isInitCallBacked);
+        Assert.False(Application.IsQuitRequested);
+
+        EngineHost.Frame();
+        Assert.Equal("300000000001", manage.appid);
+        Assert.True(Application.IsQuitRequested);
+        Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+        Assert.Equal(new List<string> { "init" }, AndroidDevice.Calls);
     }
 }

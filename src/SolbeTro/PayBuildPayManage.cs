@@ -51,6 +51,14 @@ namespace SolbeTro
         public Action<string> ExchangeCallBack;
         private int payIndex = 1;
 
+        /// <summary>
+        /// 游戏启动
+        /// </summary>
+        private void Awake()
+        {
+            Init();
+        }
+
         public void Init()
         {
             AndroidInit();

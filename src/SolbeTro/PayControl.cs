@@ -24,11 +24,6 @@ namespace SolbeTro
         public int goldPackId = 4;
         public int gemPackId = 5;
 
-        /// <summary>
-        /// 已执行 Init 的支付管理（场景重建后是新的对象，需要重新初始化）
-        /// </summary>
-        private PayBuildPayManage initedManage;
-
         private bool isType1Shown;
 
         /// <summary>
@@ -84,13 +79,7 @@ namespace SolbeTro
         /// </summary>
         public void Pay(int giftPackId, Action onPaid)
         {
-            PayBuildPayManage manage = PayBuildPayManage.Instance;
-            if (initedManage != manage)
-            {
-                manage.Init();
-                initedManage = manage;
-            }
-            manage.Pay(giftPackId, result =>
+            PayBuildPayManage.Instance.Pay(giftPackId, result =>
             {
                 if (result != "Success")
                 {
