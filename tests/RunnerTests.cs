@@ -150,7 +150,9 @@ public class RunnerTests : GameTest
         GameObject gem = new GameObject("Gem");
         gem.AddComponent<ItemBase>().itemDataId = 2;
         Child(gem, "Model");
-        prefabs.itemPrefabs = new[] { gold.transform, gem.transform };
+        GameObject rock = new GameObject("Rock");
+        rock.AddComponent<ItemBase>();
+        prefabs.itemPrefabs = new[] { gold.transform, gem.transform, rock.transform };
         prefabs.itemModels = new[] { new GameObject("Coin").transform };
         prefabs.itemEffect = new[] { new GameObject("CoinShine").transform };
         new GameObject("ImageLoad").AddComponent<ImageLoad>();
@@ -166,6 +168,8 @@ public class RunnerTests : GameTest
         Assert.Equal(0.5f, image.localPosition.y);
         Assert.Equal(10, image.GetComponent<SpriteRenderer>().sortingOrder);
         Assert.Null(prefabs.getItemTransformByName("Nothing"));
+        // Item 0 has no table row: built as it is, nothing added.
+        Assert.Equal(0, prefabs.getItemTransformByName("Rock").childCount);
     }
 
     [Fact]
@@ -468,7 +472,10 @@ public class RunnerTests : GameTest
         Assert.Equal("B", second.name);
         Assert.Equal(50f, second.position.x);
 
-        first.Find("Rock").GetComponent<SpecialSpaceItem>().HP = 1;
+        SpecialSpaceItem rock = first.Find("Rock").GetComponent<SpecialSpaceItem>();
+        rock.HP = 1;
+        rock.BeAttack();
+        Assert.False(rock.gameObject.activeSelf);
         check.gameObject.SendMessage("OnTriggerEnter", second.Find("Start").GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
         Assert.False(first.gameObject.activeSelf);
         Assert.Equal(new[] { second }, road.sections);
@@ -477,7 +484,8 @@ public class RunnerTests : GameTest
         Assert.Same(first, road.sections[1]);
         Assert.True(first.gameObject.activeSelf);
         Assert.Equal(100f, first.position.x);
-        Assert.Equal(3, first.Find("Rock").GetComponent<SpecialSpaceItem>().HP);
+        Assert.True(rock.gameObject.activeSelf);
+        Assert.Equal(3, rock.HP);
     }
 
     [Fact]

@@ -49,17 +49,17 @@ public class SmallScriptTests : GameTest
     public void PowerRefillCatchesUpCountsDownToFullAndPSpendsTen()
     {
         UIContext ui = UiContext();
-        ui.Power = 27;
-        SaveLastAddTime(TimeSpan.FromSeconds(12 * 60 + 10));
+        ui.Power = 25;
+        SaveLastAddTime(TimeSpan.FromSeconds(23 * 60 + 30));
         Text remain = PowerBar();
 
-        // 12 minutes: two periods refilled, 3 of the third period's 5 minutes left.
+        // 23.5 minutes: four periods refilled, 1.5 of the fifth period's 5 minutes left.
         Assert.Equal("29", Saved("Power"));
-        Assert.Equal("03:00", remain.text);
-        AssertNear(DateTime.Now.AddSeconds(-120), LastAddTime());
+        Assert.Equal("01:30", remain.text);
+        AssertNear(DateTime.Now.AddSeconds(-210), LastAddTime());
         EngineHost.RunSeconds(1f);
-        Assert.Equal("02:59", remain.text);
-        EngineHost.RunSeconds(180f);
+        Assert.Equal("01:29", remain.text);
+        EngineHost.RunSeconds(90f);
         Assert.Equal("30", Saved("Power"));
         Assert.Equal(string.Empty, remain.text);
 

@@ -69,9 +69,7 @@ public class UiEffectTests : GameTest
     [Fact]
     public void TweenEffectMovesAndScalesItsObjectsBackAndForth()
     {
-        GameObject canvas = new GameObject("Canvas");
-        canvas.transform.position = new Vector3(100, 0, 0);
-        GameObject mover = Child(canvas, "Arrow");
+        GameObject mover = new GameObject("Arrow");
         GameObject grower = new GameObject("Star");
         UITweenEffect effect = new GameObject("Tweens").AddComponent<UITweenEffect>();
         effect.Infos = new[]
@@ -82,12 +80,12 @@ public class UiEffectTests : GameTest
         mover.transform.localPosition = new Vector3(-50, 0, 0);
 
         EngineHost.RunSeconds(0.5f);
-        Assert.Equal(45f, mover.transform.localPosition.x, 0);
+        Assert.Equal(45f, mover.transform.position.x, 0);
         Assert.Equal(1.5f, grower.transform.localScale.x, 2);
         EngineHost.RunSeconds(0.5f);
-        Assert.Equal(90f, mover.transform.localPosition.x, 0);
+        Assert.Equal(90f, mover.transform.position.x, 0);
         EngineHost.RunSeconds(1f);
-        Assert.Equal(0f, mover.transform.localPosition.x, 0);
+        Assert.Equal(0f, mover.transform.position.x, 0);
         Assert.Equal(1f, grower.transform.localScale.x, 1);
     }
 

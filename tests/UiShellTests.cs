@@ -336,14 +336,15 @@ public partial class UiShellTests : GameTest
         PopWinManager pop;
         WinManager win;
         BuildWindows(out pop, out win);
+        ui.Level = 10;
+        ui.Gold = 9999;
+        Singleton<RoleModel>.Instance.CurRoleId = 3;
         MainUIContext main = BuildMainMenu();
         Assert.True(main.Gift1);
         Assert.True(main.Gift2);
 
-        ui.Level = 10;
-        ui.Gold = 9999;
-        Singleton<RoleModel>.Instance.CurRoleId = 3;
-        Singleton<RoleModel>.Instance.InitRoleInfo(3);
+        // The menu opens on the current role, unowned.
+        Assert.True(main.IsBuy);
         Assert.Equal(1, main.PayType);
         Assert.Equal(10000, main.Pay);
         main.BuyBtn();

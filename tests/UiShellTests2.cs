@@ -105,17 +105,21 @@ public partial class UiShellTests
     [Fact]
     public void LimitedTimeActiveDayMarksPastDaysOverAndEndsAfterTheLastDay()
     {
+        UiScene();
         TimeLimitsCheckManager check = MonoSingletonBase<TimeLimitsCheckManager>.Instance;
         Db.SaveGameInfo("TimeLimitsStartTime", DateTime.Now.AddDays(-2).AddHours(-1).Ticks.ToString());
         Db.SavePublicInfo("TimeLimitsTaskCurState", 1, "2");
         Db.SavePublicInfo("TimeLimitsTaskCurState", 2, "1");
+        TimeLimitsTaskItemContext day4 = MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Items[3];
         Assert.Equal(3, check.GetActiveDay());
         Assert.Equal(new[] { "2", "1", "0", "-1", "-1", "-1", "-1" }, Db.GetPublicInfo("TimeLimitsTaskCurState"));
+        Assert.Equal(TimeLimitsTaskState.NotStarted, day4.timeLimitsTaskState);
         Assert.StartsWith("4天22:", check.GetTicks());
 
         Db.SaveGameInfo("TimeLimitsStartTime", DateTime.Now.AddDays(-8).Ticks.ToString());
         Assert.Equal(0, check.GetActiveDay());
         Assert.Equal(new[] { "2", "1", "3", "3", "3", "3", "3" }, Db.GetPublicInfo("TimeLimitsTaskCurState"));
+        Assert.Equal(TimeLimitsTaskState.TimeOver, day4.timeLimitsTaskState);
         Assert.Equal("", check.GetTicks());
     }
 

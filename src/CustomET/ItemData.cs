@@ -13,11 +13,11 @@ namespace CustomET
             get { return "Item"; }
         }
 
-        // Models: entries split by ';', fields by '|': Name|AssetType|ItemId|pos|rot|scale, each vector "x y z" (Effects: Name|pos|rot|scale); empty = none.
+        // Models: entries split by ';', fields by '|': Name|AssetType|ItemId|pos|rot|scale, each vector "x y z" (Effects: Name|pos|rot|scale); empty or id 0 (no row) = none.
         public ItemModelsInfo[] GetModelsInfo(int id)
         {
             List<ItemModelsInfo> list = new List<ItemModelsInfo>();
-            foreach (string[] f in Split(GetRow(id)["Models"]))
+            foreach (string[] f in Split(id == 0 ? null : GetRow(id)["Models"]))
             {
                 ItemModelsInfo info = new ItemModelsInfo();
                 info.Name = f[0];
@@ -34,7 +34,7 @@ namespace CustomET
         public ItemEffectInfo[] GetEffectInfo(int id)
         {
             List<ItemEffectInfo> list = new List<ItemEffectInfo>();
-            foreach (string[] f in Split(GetRow(id)["Effects"]))
+            foreach (string[] f in Split(id == 0 ? null : GetRow(id)["Effects"]))
             {
                 ItemEffectInfo info = new ItemEffectInfo();
                 info.Name = f[0];

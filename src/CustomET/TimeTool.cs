@@ -8,7 +8,7 @@ namespace CustomET
     public static class TimeTool
     {
         /// <summary>
-        /// end - start 的整数差，unit 为 "H" 小时、"M" 分钟、"S" 秒（不足一个单位的部分舍去）
+        /// end - start 的差（含小数部分），unit 为 "H" 小时、"M" 分钟、"S" 秒
         /// </summary>
         public static double GetDiff(DateTime end, DateTime start, string unit)
         {
@@ -16,11 +16,11 @@ namespace CustomET
             switch (unit)
             {
                 case "H":
-                    return Math.Truncate(span.TotalHours);
+                    return span.TotalHours;
                 case "M":
-                    return Math.Truncate(span.TotalMinutes);
+                    return span.TotalMinutes;
                 case "S":
-                    return Math.Truncate(span.TotalSeconds);
+                    return span.TotalSeconds;
                 default:
                     throw new ArgumentException("unit: " + unit);
             }

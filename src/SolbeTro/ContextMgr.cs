@@ -39,9 +39,19 @@ namespace SolbeTro
         private UIContext ui;
 
         /// <summary>
-        /// 主界面数据集（MainUIContext 构造时登记）
+        /// 主界面数据集（MainUIContext 构造时登记，登记时读入当前角色）
         /// </summary>
-        public MainUIContext Main;
+        public MainUIContext Main
+        {
+            get { return main; }
+            set
+            {
+                main = value;
+                main.UpdateRole(Singleton<RoleModel>.Instance.GetCurRoleInfo());
+            }
+        }
+
+        private MainUIContext main;
 
         /// <summary>
         /// 角色界面数据集（RoleContext 构造时登记，未打开角色界面时为空）

@@ -58,7 +58,7 @@ namespace SolbeTro
         }
 
         /// <summary>
-        /// 在最后一段后面（没有时在 startPos）接上下一个模板的赛段，复用回收的或新建一个，并重置其上的物品
+        /// 在最后一段后面（没有时在 startPos）接上下一个模板的赛段，复用回收的或新建一个，并显示、重置其上的所有物品
         /// </summary>
         public Transform CreateNextSection()
         {
@@ -77,8 +77,9 @@ namespace SolbeTro
             section.position = sections.Count > 0 ? sections[sections.Count - 1].position + Vector3.right * sectionLength : startPos;
             section.gameObject.SetActive(true);
             sections.Add(section);
-            foreach (ItemBase item in section.GetComponentsInChildren<ItemBase>())
+            foreach (ItemBase item in section.gameObject.GetComponentsInChildren<ItemBase>(true))
             {
+                item.gameObject.SetActive(true);
                 item.Init();
             }
             return section;

@@ -27,7 +27,7 @@ namespace SolbeTro
         }
 
         /// <summary>
-        /// 当前是活动第几天（从 1 开始），活动结束为 0；同时把已过去的天标为超时、未到的天标为未开始
+        /// 当前是活动第几天（从 1 开始），活动结束为 0；同时把已过去的天标为超时、未到的天标为未开始，任务标签随之更新
         /// </summary>
         public int GetActiveDay()
         {
@@ -59,6 +59,7 @@ namespace SolbeTro
                     SetState(kv.Key, newState);
                 }
             }
+            Singleton<TimeLimitsTaskModel>.Instance.GetContext();
             return day;
         }
 

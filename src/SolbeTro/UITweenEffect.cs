@@ -98,7 +98,9 @@ namespace SolbeTro
                         {
                             info.objs[j].transform.localPosition = startV;
                         }
-                        info.objs[j].transform.DOLocalMove(endV, info.duration).SetAs(tweenParams);
+                        // The start is set as a local position, but DOMove targets world space, so
+                        // endValue is a world position.
+                        info.objs[j].transform.DOMove(endV, info.duration).SetAs(tweenParams);
                     }
                     break;
                 case AnimationType.Rotate:
