@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using PathologicalGames;
 using SolbeTro;
 using UnityEngine;
@@ -229,6 +230,107 @@ public class ObstacleTests : GameTest
         check.gameObject.SendMessage("OnTriggerEnter", untagged, SendMessageOptions.DontRequireReceiver);
         Assert.Same(ObsCheck.Instance, check);
         Assert.Equal(new ObstacleBase[] { fire.GetComponent<DiciObs>() }, check.ObstacleList);
+    }
+
+    /// <summary>
+    /// A road item spawned from ItemsPool at x, hit by its collider "Box" (tagged Item unless untagged).
+    /// </summary>
+    private static T OnRoad<T>(string name, float x, Action<GameObject> build, bool tagged = true) where T : ItemBase
+    {
+        T item = Spawn<T>(name, go =>
+        {
+            Child(go, "Box").AddComponent<BoxCollider>();
+            build(go);
+        });
+        item.transform.position = new Vector3(x, 0, 0);
+        item.transform.Find("Box").gameObject.tag = tagged ? "Item" : "Untagged";
+        return item;
+    }
+
+    /// <summary>
+    /// Runs the frame loop until the runner reaches x (or stops), doing the engine's part after each frame:
+    /// OnTriggerEnter/Exit to the runner's colliders for the pooled colliders whose boxes begin or
+    /// stop overlapping theirs.
+    /// </summary>
+    private static void RunTo(RoleController role, float x, HashSet<(Collider, Collider)> touching)
+    {
+        while (role.transform.position.x < x && !role.isStopRun)
+        {
+            EngineHost.Frame();
+            foreach (Collider zone in role.GetComponentsInChildren<Collider>())
+            {
+                foreach (Collider item in PoolManager.Pools["ItemsPool"].GetComponentsInChildren<Collider>())
+                {
+                    Bounds a = zone.bounds, b = item.bounds;
+                    bool now = Math.Abs(a.center.x - b.center.x) * 2 < a.size.x + b.size.x && Math.Abs(a.center.y - b.center.y) * 2 < a.size.y + b.size.y;
+                    if (now ? touching.Add((zone, item)) : touching.Remove((zone, item)))
+                    {
+                        zone.SendMessage(now ? "OnTriggerEnter" : "OnTriggerExit", item, SendMessageOptions.DontRequireReceiver);
+                    }
+                }
+            }
+        }
+    }
+
+    [Fact]
+    public void TheRunnersZonesFindHurtShieldTakeAndProvokeTheItemsItPasses()
+    {
+        RoleController role = Runner();
+        role.isStopRun = false;
+        Child(role.gameObject, "KillHelper").AddComponent<BoxCollider>().gameObject.AddComponent<KillHelperCheck>();
+        foreach (var (type, center, size) in new[] { (RoleColliderCheck.ColliderType.Get, 0f, 1f), (RoleColliderCheck.ColliderType.Find, 4f, 8f), (RoleColliderCheck.ColliderType.Attack, 1.5f, 3f) })
+        {
+            BoxCollider box = Child(role.gameObject, type.ToString()).AddComponent<BoxCollider>();
+            box.center = new Vector3(center, 0, 0);
+            box.size = new Vector3(size, 1, 1);
+            box.gameObject.AddComponent<RoleColliderCheck>().colliderType = type;
+        }
+        Action<GameObject> fireBuild = go =>
+        {
+            Effect(go);
+            FireObs obs = go.AddComponent<FireObs>();
+            // Hurt from MonsterData row 4: Att 2.
+            obs.itemDataId = 1;
+            obs.propertyId = 4;
+        };
+        FireObs fire = OnRoad<FireObs>("Fire", 10, fireBuild);
+        FlyCutterObs cutter = OnRoad<FlyCutterObs>("FlyCutter", 14, go => go.AddComponent<FlyCutterObs>().hurt = 3);
+        BloodProp blood = OnRoad<BloodProp>("Blood", 20, go => go.AddComponent<BloodProp>());
+        MonsterObs mons = OnRoad<MonsterObs>("Monster", 30, go =>
+        {
+            go.AddComponent<MonsterObs>();
+            Child(go, "Model").AddComponent<MonsterAnimator>();
+            Child(go, "Model/mesh").AddComponent<Animator>();
+        });
+        FireObs untagged = OnRoad<FireObs>("Fire", 40, fireBuild, false);
+        HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        float hp = GameInfo.Instance.RoleInfo.CurHp;
+
+        RunTo(role, 5, touching);
+        Assert.True(fire.firePs.isPlaying);
+        Assert.Equal(hp, GameInfo.Instance.RoleInfo.CurHp);
+        RunTo(role, 12, touching);
+        Assert.Equal(hp - 2, GameInfo.Instance.RoleInfo.CurHp);
+
+        // Still in the hurt shield: the cutter is knocked away.
+        RunTo(role, 16, touching);
+        Assert.Equal(hp - 2, GameInfo.Instance.RoleInfo.CurHp);
+        Assert.True(cutter.transform.position.y > 0.5f);
+
+        RunTo(role, 21, touching);
+        Assert.Equal(hp - 1, GameInfo.Instance.RoleInfo.CurHp);
+        Assert.False(blood.gameObject.activeSelf);
+
+        Animator anim = mons.transform.Find("Model/mesh").GetComponent<Animator>();
+        RunTo(role, 26, touching);
+        Assert.True(anim.GetBool("ParryTrigger"));
+        Assert.False(anim.GetBool("AttackTrigger"));
+        RunTo(role, 28, touching);
+        Assert.True(anim.GetBool("AttackTrigger"));
+
+        RunTo(role, 45, touching);
+        Assert.True(untagged.firePs.isStopped);
+        Assert.Equal(hp - 1, GameInfo.Instance.RoleInfo.CurHp);
     }
 
     private static float Signed(float angle)
