@@ -52,9 +52,9 @@ public class SelectLevelUIMono : UIBoxMono
         int exp = ExtensionTool.ToInt(Singleton<DBMgr>.Instance.GetGameInfo("GameExpTmp"));
         int tarLevel = 0;
         float precent = 0;
-        Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(exp, out tarLevel, out precent);
+        Singleton<AccountLevelModel>.Instance.GetLevelAndPrecent(exp + addExp, out tarLevel, out precent);
         // isLvlUp is read later in ShowType, when the crown animation finishes. It is true
-        // whenever the level computed from GameExpTmp differs from the stored GameLevel.
+        // whenever the level computed from GameExpTmp plus this level's addExp differs from the stored GameLevel.
         isLvlUp = (lvl != tarLevel) ? true : false;
     }
     public void ShowType()

@@ -452,7 +452,7 @@ public class RunnerTests : GameTest
         section.SetActive(false);
         Child(section, "Start").AddComponent<BoxCollider>().gameObject.tag = "RoadStart";
         Child(section, "End").AddComponent<BoxCollider>().gameObject.tag = "RoadEnd";
-        Child(section, "Rock").AddComponent<SpecialSpaceItem>();
+        Child(section, "Rock").AddComponent<SpecialSpaceItem>().transform.localPosition = new Vector3(10, 0, 0);
         return section.transform;
     }
 
@@ -472,19 +472,25 @@ public class RunnerTests : GameTest
         Assert.Equal("B", second.name);
         Assert.Equal(50f, second.position.x);
 
+        // The runner knocks the rock off its place and breaks it; the next pass meets a fresh one where the template puts it.
         SpecialSpaceItem rock = first.Find("Rock").GetComponent<SpecialSpaceItem>();
+        rock.transform.position = new Vector3(26, 5, 0);
         rock.HP = 1;
         rock.BeAttack();
         Assert.False(rock.gameObject.activeSelf);
         check.gameObject.SendMessage("OnTriggerEnter", second.Find("Start").GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
-        Assert.False(first.gameObject.activeSelf);
+        EngineHost.Frame();
+        Assert.True(first == null);
         Assert.Equal(new[] { second }, road.sections);
 
         check.gameObject.SendMessage("OnTriggerEnter", second.Find("End").GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);
-        Assert.Same(first, road.sections[1]);
-        Assert.True(first.gameObject.activeSelf);
-        Assert.Equal(100f, first.position.x);
+        Transform third = road.sections[1];
+        Assert.Equal("A", third.name);
+        Assert.True(third.gameObject.activeSelf);
+        Assert.Equal(100f, third.position.x);
+        rock = third.Find("Rock").GetComponent<SpecialSpaceItem>();
         Assert.True(rock.gameObject.activeSelf);
+        Assert.Equal(new Vector3(110, 0, 0), rock.transform.position);
         Assert.Equal(3, rock.HP);
     }
 

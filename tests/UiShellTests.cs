@@ -114,6 +114,7 @@ public partial class UiShellTests : GameTest
         view.material2 = Resources.Load<Material>("Material/crown2");
         view.material3 = Resources.Load<Material>("Material/crown1");
         view.LevelUpParticle = Child(root, "LevelUp");
+        view.LevelUpParticle.SetActive(false);
         view.BG = Child(root, "BG").AddComponent<RawImage>();
         view.ToGoBtn = Rect(root, "ToGo");
         view.Suggest = Child(root, "Suggest");
@@ -204,6 +205,7 @@ public partial class UiShellTests : GameTest
         EngineHost.RunSeconds(1.7f);
         Assert.False(view.iType.gameObject.activeSelf);
         Assert.Equal(view.LevelItems[4].GetComponent<LevelItemMono>().typeRect.position, view.iType.transform.position);
+        Assert.True(view.LevelUpParticle.activeSelf);
         EngineHost.RunSeconds(1.2f);
         Assert.Equal("经验+140", view.iExp.text);
         Assert.True(view.iExp.gameObject.activeSelf);
@@ -212,6 +214,14 @@ public partial class UiShellTests : GameTest
         Assert.Equal("140", Db.GetGameInfo("GameExpTmp"));
         Assert.Equal("2", Db.GetGameInfo("GameLevel"));
         Assert.Equal(0.2f, ui.Percent, 4);
+
+        // 140 more experience stays within level 2: no level-up effect.
+        view.LevelUpParticle.SetActive(false);
+        view.ShowAwards();
+        EngineHost.RunSeconds(4f);
+        Assert.False(view.LevelUpParticle.activeSelf);
+        Assert.Equal("280", Db.GetGameInfo("GameExpTmp"));
+        Assert.Equal("2", Db.GetGameInfo("GameLevel"));
 
         view.GetPartAwards();
         Assert.Equal("2000", Db.GetGameInfo("Gold"));

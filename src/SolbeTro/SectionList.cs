@@ -5,7 +5,7 @@ namespace SolbeTro
 {
     /// <summary>
     /// 一条赛道上在用的赛段，按前后顺序。角色碰到最后一段的终点（RoadEnd）时在它后面接上下一段，
-    /// 碰到最后一段的起点（RoadStart）时回收它前面的赛段。回收的赛段隐藏起来，下次接同名模板时复用。
+    /// 碰到最后一段的起点（RoadStart）时回收它前面的赛段。回收的赛段销毁，每次接上的都是模板的新实例。
     /// </summary>
     public class SectionList
     {
@@ -19,7 +19,6 @@ namespace SolbeTro
         public List<Transform> sections = new List<Transform>();
 
         private int nextPrefab;
-        private List<Transform> recycled = new List<Transform>();
 
         /// <summary> 是最后一段的起点，且它前面还有赛段可回收 </summary>
         public bool IsSectionEnterCollider(Transform col)
@@ -52,34 +51,24 @@ namespace SolbeTro
             {
                 Transform section = sections[0];
                 sections.RemoveAt(0);
-                section.gameObject.SetActive(false);
-                recycled.Add(section);
+                GameObject.Destroy(section.gameObject);
             }
         }
 
         /// <summary>
-        /// 在最后一段后面（没有时在 startPos）接上下一个模板的赛段，复用回收的或新建一个，并显示、重置其上的所有物品
+        /// 在最后一段后面（没有时在 startPos）接上下一个模板的新赛段，其上的物品按模板摆放并重置
         /// </summary>
         public Transform CreateNextSection()
         {
             Transform prefab = prefabs[nextPrefab % prefabs.Count];
             nextPrefab++;
-            Transform section = recycled.Find(s => s != null && s.name == prefab.name);
-            if (section != null)
-            {
-                recycled.Remove(section);
-            }
-            else
-            {
-                section = GameObject.Instantiate(prefab);
-                section.name = prefab.name;
-            }
+            Transform section = GameObject.Instantiate(prefab);
+            section.name = prefab.name;
             section.position = sections.Count > 0 ? sections[sections.Count - 1].position + Vector3.right * sectionLength : startPos;
             section.gameObject.SetActive(true);
             sections.Add(section);
-            foreach (ItemBase item in section.gameObject.GetComponentsInChildren<ItemBase>(true))
+            foreach (ItemBase item in section.GetComponentsInChildren<ItemBase>())
             {
-                item.gameObject.SetActive(true);
                 item.Init();
             }
             return section;
