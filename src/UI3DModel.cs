@@ -25,7 +25,7 @@ public class UI3DModel : MonoBehaviour
         {
             modelname = value;
 			recovery ();
-            StartCoroutine(CreatCamera());
+            StartCoroutine("CreatCamera");
         }
     }
 
@@ -131,7 +131,7 @@ public class UI3DModel : MonoBehaviour
     /// </summary>
     void recovery()
     {
-        StopCoroutine(CreatCamera());
+        StopCoroutine("CreatCamera");
         if (modelTran != null)
         {
             

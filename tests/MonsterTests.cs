@@ -233,7 +233,7 @@ public class MonsterTests : GameTest
     {
         RoleController role = Runner();
         role.isStopRun = true;
-        MonsterCheck check = KillZones(out _, out _);
+        MonsterCheck check = KillZones(out MonsterColliderCheck normal, out _);
         GameInfo.Instance.PropertyAdd.fixedAdd[PropertyAddType.Playing_coin_snowman] = 4;
         SpawnPool pool = ItemsPool();
         GameObject snowPrefab = new GameObject("Snowman");
@@ -268,6 +268,14 @@ public class MonsterTests : GameTest
         Assert.Same(role.transform, helper.transform.parent);
         EngineHost.RunSeconds(0.3f);
         Assert.False(pool.IsSpawned(snowman.transform));
+
+        // Back from the pool, the swept monster is graded afresh: a normal kill stays normal.
+        EngineHost.RunSeconds(1f);
+        MoveMonsObs again = Monster<MoveMonsObs>("Move");
+        Assert.Same(mons, again);
+        Enter(normal, Box(again));
+        check.AttackMonster();
+        Assert.Equal(KillType.Normal, again.killType);
     }
 
     [Fact]
@@ -414,6 +422,13 @@ public class MonsterTests : GameTest
         Assert.Equal("gold", loot.GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(gold + 1, MonoSingletonBase<ContextMgr>.Instance.UI.Gold);
         Assert.Equal(5, GameInfo.Instance.AccountCheck.CurCoin);
+
+        // The coin falls after its pop, and a pause holds the fall.
+        EngineHost.RunSeconds(1.6f);
+        GameInfo.Instance.IsPause = true;
+        float y = loot.GetChild(2).localPosition.y;
+        EngineHost.RunSeconds(0.3f);
+        Assert.Equal(y, loot.GetChild(2).localPosition.y);
     }
 
     [Fact]

@@ -403,6 +403,13 @@ public class RunnerTests : GameTest
         Assert.Equal(Vector3.one * 2, model.localScale);
         Assert.True(model.Find("Mesh").GetComponent<Animator>().GetBool("WinTrigger"));
         Assert.True(model.Find("dxm_MX/dxm_foot").gameObject.activeSelf);
+
+        // The second stage takes its pool on waking too.
+        GameObject stage2 = new GameObject("To3D2");
+        Child(stage2, "ModelNode");
+        To2DManager2 second = stage2.AddComponent<To2DManager2>();
+        second.SetRoleModel(1);
+        Assert.Same(stage2.transform.Find("ModelNode"), second.RoleModelTran.parent);
     }
 
     [Fact]

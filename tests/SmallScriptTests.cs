@@ -180,6 +180,11 @@ public class SmallScriptTests : GameTest
         float stopped = bob.transform.localPosition.y;
         EngineHost.RunSeconds(1f);
         Assert.Equal(stopped, bob.transform.localPosition.y);
+
+        // Re-enabled, it bobs over the whole range again.
+        bob.SetActive(true);
+        EngineHost.RunSeconds(4f);
+        Assert.Equal(0f, bob.transform.localPosition.y, 0.3f);
     }
 
     [Fact]
@@ -302,6 +307,8 @@ public class SmallScriptTests : GameTest
         EngineHost.RunSeconds(0.2f);
         Transform first = GameObject.Find("RoleViewTo2DCamera").transform.GetChild(0);
 
+        // Set twice within the delay: only the last name is built.
+        ui3d.modelName = "Role1";
         ui3d.modelName = "Role2";
         Assert.False(models.IsSpawned(first));
         EngineHost.RunSeconds(0.2f);

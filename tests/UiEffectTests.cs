@@ -36,6 +36,18 @@ public class UiEffectTests : GameTest
         Assert.Equal(0.25f, fx.color.r, 2);
         // 8 frames a second: a new frame every fourth update, 16 updates so far.
         Assert.Same(fx.SpriteFrames[4], fx.sprite);
+
+        // Started later by Play, an image with no frames to swap is drawn again.
+        UGUIEffectSystem still = EffectImage(0, UGUIEffectSystem.LoopTypeEm.Restart);
+        still.AutoPlay = false;
+        still.sprite = new Sprite();
+        still.scaleToggle = true;
+        still.gameObject.SetActive(true);
+        EngineHost.Frame();
+        Assert.Empty(still.PopulateMesh().vertices);
+        still.Play();
+        EngineHost.Frame();
+        Assert.Equal(4, still.PopulateMesh().vertices.Count);
     }
 
     [Fact]

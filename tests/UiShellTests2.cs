@@ -243,6 +243,9 @@ public partial class UiShellTests
         EngineHost.Frames(2);
         GameObject partnerPanel = Find("Guide/PartnerUI");
         Assert.True(partnerPanel.activeSelf);
+        // Hidden and shown again, the panel still takes the touch.
+        partnerPanel.SetActive(false);
+        partnerPanel.SetActive(true);
         EventSystem.Click(partnerPanel.transform.Find("Button").gameObject);
         Assert.Equal("1", Db.GetPublicInfoDict("PartnerLevel")[1]);
         Assert.Equal("21001", Db.GetGameInfo("Partner"));

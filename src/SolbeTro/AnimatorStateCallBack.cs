@@ -54,7 +54,7 @@ namespace SolbeTro
             {
                 animator.SetInteger("ShowType", 0);
             }
-            else if (stateInfo.IsName("Start"))
+            else if (stateInfo.IsName("Start") && animatorController != null)
                 animatorController.IsMoveForward = true;
         }
     }

@@ -90,7 +90,7 @@ namespace SolbeTro {
                     // π and 3π/2, each at a random 0.8 to 1.6 × radius and reached in 0.6 to 1.4
                     // s.
                     mySequence.Append(item.DOLocalMove(CalculateAngleToPoint(Vector3.zero, Random.Range(radius * 0.8f, radius * 1.6f), (2 * Mathf.PI) / itemIdArray.Length * i), Random.Range(0.6f, 1.4f)));
-                    mySequence.Append(item.DOLocalMoveY(item.position.y - 5, 1f).SetEase(Ease.InCubic));
+                    mySequence.Append(item.DOLocalMoveY(item.localPosition.y - 5, 1f).SetEase(Ease.InCubic));
                 }
             }
             
@@ -118,10 +118,10 @@ namespace SolbeTro {
                 float popHeight = Random.Range(minPopupHight, maxPopupHight);
                 float toX = Random.Range(left, right);
                 float randomTime = Random.Range(0.3f, 1.2f);
-                // The fall is appended only once the pop finishes. The pop waits a random 0.3 to
-                // 1.2 s before starting.
+                // The fall starts once the pop finishes, under the sequence's id so pause and exit
+                // reach it. The pop waits a random 0.3 to 1.2 s before starting.
                 mySequence.Append(item.DOLocalMoveY(popHeight, 0.2f).SetEase(Ease.OutCubic).SetDelay(randomTime).OnComplete(() => {
-                    mySequence.Append(item.DOLocalMoveY(-5, 1f).SetEase(Ease.InCubic));
+                    item.DOLocalMoveY(-5, 1f).SetEase(Ease.InCubic).SetId("BossDropItemSequence");
                 }));
                 // Join runs the sideways move alongside the pop instead of after it.
                 mySequence.Join(item.DOLocalMoveX(toX, 0.8f));

@@ -84,9 +84,10 @@ namespace SolbeTro
             // Any stored value other than 0 counts as finished, so a saved "1" stops the guide for
             // good.
             IsGuideOver = Singleton<DBMgr>.Instance.GetGameInfo("IsGuideOver").ToInt() == 0 ? false : true;
+        }
 
-            // Subscribed in Start but removed in OnDisable, so disabling and re-enabling this
-            // object leaves the handler unsubscribed.
+        void OnEnable()
+        {
             scHighlightMask.TouchButtonEvent += TouchEvent;
         }
 

@@ -20,8 +20,7 @@ namespace SolbeTro
 
         }
 
-        // Use this for initialization
-        void Start()
+        void OnEnable()
         {
             // Listens on the shared mask. The item is granted from the mask touch, not from the
             // button's own click, which does nothing.

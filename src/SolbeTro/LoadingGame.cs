@@ -180,8 +180,8 @@ namespace SolbeTro
                 ContextMgr.Instance.SelectLevel.ToGo();
             }
 
-            // If there was no bet and no winner, 0 equals 0 and the coins are still paid.
-            if (SelectId == WinId)
+            // Paid only for a bet on the winner; with no bet (0) nothing is paid.
+            if (SelectId > 0 && SelectId == WinId)
             {
                 ItemUtil.Add(1, 100);
             }

@@ -107,6 +107,10 @@ namespace SolbeTro
             this.gameObject.SetActive(true);
             this.transform.localScale = Vector3.one;
             isActive = true;
+            // A pooled monster comes back ungraded, whatever killed it last time.
+            killType = KillType.None;
+            isHelperKilled = false;
+            isTreadMons = false;
 
             if (monsterAnimator == null)
                 monsterAnimator = GetComponentInChildren<MonsterAnimator>();

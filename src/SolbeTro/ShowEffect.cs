@@ -38,8 +38,8 @@ namespace SolbeTro
             }
 
             EffectObj.SetActive(true);
-            // Each call schedules another hide one second later, and hides scheduled by earlier
-            // calls still fire.
+            // Each call replaces the pending hide, so the effect stays one second after the last.
+            CancelInvoke("HideEffect");
             Invoke("HideEffect", 1f);
         }
 
@@ -67,6 +67,7 @@ namespace SolbeTro
             }
 
             EffectObj.SetActive(true);
+            CancelInvoke("HideEffect");
             Invoke("HideEffect", 1f);
         }
 

@@ -109,10 +109,9 @@ namespace SolbeTro
                 shadowT.localPosition = new Vector3(0, 0, -0.18f);
                 shadowT.localRotation = Quaternion.Euler(0, 0, 0);
             }
-            // StopCoroutine with a new enumerator does not stop the one already running, so each
-            // call can add another shadow loop.
-            StopCoroutine(UpdateShadow());
-            StartCoroutine(UpdateShadow());
+            // Stopped and started by name, so each call keeps a single shadow loop.
+            StopCoroutine("UpdateShadow");
+            StartCoroutine("UpdateShadow");
         }
 
         Transform shadowT;

@@ -160,8 +160,7 @@ namespace SolbeTro
 
 
     /// <summary>
-    /// Pool is only set by the index-based Model; SetRoleModel and the Transform overload use it as
-    /// it stands.
+    /// Pool is set in Awake, as in To2DManager1.
     /// </summary>
     public class To2DManager2 : MonoSingletonBase<To2DManager2>
     {
@@ -175,7 +174,7 @@ namespace SolbeTro
         SpawnPool Pool;
 
         // Use this for initialization
-        void Awake() { }
+        void Awake() { Pool = PoolManager.Pools["CharactersPool"]; }
         void Start() { }
         public override void Init()
         { }

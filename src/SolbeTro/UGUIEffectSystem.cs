@@ -106,11 +106,14 @@ namespace SolbeTro
             // All curves are sampled from this moment. PlayReverse and Resume keep the old start
             // time, so time spent paused still counts.
             this.StartPlayTime = Time.time;
+            // The mesh cleared while stopped is built again.
+            SetVerticesDirty();
         }
 
         public void PlayReverse()
         {
             this.IsPlaying = true;
+            SetVerticesDirty();
         }
 
         void Update()
@@ -141,6 +144,7 @@ namespace SolbeTro
             if (IsPlaying == false)
             {
                 this.IsPlaying = true;
+                SetVerticesDirty();
             }
         }
 

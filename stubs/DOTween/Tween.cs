@@ -105,6 +105,19 @@ namespace DG.Tweening
             }
         }
 
+        // Back to the start: the value it started from, the delay to run again, paused.
+        internal void Rewind()
+        {
+            if (started)
+            {
+                Apply(0);
+            }
+            position = 0;
+            elapsedDelay = 0;
+            isComplete = false;
+            isPlaying = false;
+        }
+
         // Stops the tween for good (a sequence also stops its children).
         internal virtual void Deactivate()
         {

@@ -40,21 +40,36 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         Color m_Color = Color.white;
+        [System.NonSerialized]
+        bool verticesDirty = true;
+        [System.NonSerialized]
+        VertexHelper mesh;
 
         public virtual Color color
         {
             get { return m_Color; }
-            set { m_Color = value; }
+            set { m_Color = value; SetVerticesDirty(); }
+        }
+
+        // The mesh is built again at the next canvas rebuild (a new colour or sprite does this too).
+        public virtual void SetVerticesDirty()
+        {
+            verticesDirty = true;
         }
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-        // Host: builds the mesh as a canvas rebuild does (OnPopulateMesh) and returns it.
+        // Host: the mesh as the canvas draws it; as a canvas rebuild, OnPopulateMesh runs again only when
+        // the vertices are dirty.
         public VertexHelper PopulateMesh()
         {
-            VertexHelper vh = new VertexHelper();
-            OnPopulateMesh(vh);
-            return vh;
+            if (verticesDirty || mesh == null)
+            {
+                verticesDirty = false;
+                mesh = new VertexHelper();
+                OnPopulateMesh(mesh);
+            }
+            return mesh;
         }
 
         // One quad in the colour over the rect (sizeDelta around the pivot at its centre).

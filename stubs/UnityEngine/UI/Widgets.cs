@@ -11,7 +11,13 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite;
+        Sprite m_Sprite;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; SetVerticesDirty(); }
+        }
     }
 
     public class RawImage : MaskableGraphic
