@@ -39,6 +39,17 @@ namespace DG.Tweening
             return SetPlaying(targetOrId, true);
         }
 
+        /// <summary>Sends the tweens back to their start, their values as they started, paused.</summary>
+        public static int Rewind(object targetOrId)
+        {
+            List<Tween> found = TweenManager.Matching(targetOrId);
+            foreach (Tween t in found)
+            {
+                t.Rewind();
+            }
+            return found.Count;
+        }
+
         static int SetPlaying(object targetOrId, bool playing)
         {
             List<Tween> found = TweenManager.Matching(targetOrId);

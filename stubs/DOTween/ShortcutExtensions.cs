@@ -128,15 +128,9 @@ namespace DG.Tweening
             return DOTween.Kill(target, complete);
         }
 
-        /// <summary>Sends the target's tweens back to their start, their values as they started, paused.</summary>
         public static int DORewind(this Component target)
         {
-            System.Collections.Generic.List<Tween> found = TweenManager.Matching(target);
-            foreach (Tween t in found)
-            {
-                t.Rewind();
-            }
-            return found.Count;
+            return DOTween.Rewind(target);
         }
 
         public static int DOPause(this Component target)

@@ -63,7 +63,7 @@ namespace UnityEngine.UI
         // the vertices are dirty.
         public VertexHelper PopulateMesh()
         {
-            if (verticesDirty || mesh == null)
+            if (verticesDirty)
             {
                 verticesDirty = false;
                 mesh = new VertexHelper();
