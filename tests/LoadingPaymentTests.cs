@@ -11,8 +11,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 22 (loading screen into a run), 23 (plain loading without the intro), 24 (entering a run)
-/// and 35 (payment and redeem codes).
+/// The loading screen into a run, plain loading without the intro, entering a run, and payment
+/// with redeem codes.
 /// </summary>
 public class LoadingPaymentTests : GameTest
 {

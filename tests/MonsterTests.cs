@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 26 and 27: monsters and the boss, built as the road prefabs hold them and met by the runner.
+/// Monsters and the boss, built as the road prefabs hold them and met by the runner.
 /// </summary>
 public class MonsterTests : GameTest
 {

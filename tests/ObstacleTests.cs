@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 25: obstacles on the road, met by the runner as the run scene meets them.
+/// Obstacles on the road, met by the runner as the run scene meets them.
 /// </summary>
 public class ObstacleTests : GameTest
 {

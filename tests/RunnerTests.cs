@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 28 to 33: pickups and ornaments, the hero's animation, the role model on the UI, the
+/// Pickups and ornaments, the hero's animation, the role model on the UI, the
 /// runner's health and energy, road sections and the enlarged space.
 /// </summary>
 public class RunnerTests : GameTest

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1–12, 14 and 37: the title screen, power refill and the small scene scripts.
+/// The title screen, power refill and the small scene scripts.
 /// </summary>
 public class SmallScriptTests : GameTest
 {

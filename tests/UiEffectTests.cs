@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 34: the UI effects.
+/// The UI effects.
 /// </summary>
 public class UiEffectTests : GameTest
 {

@@ -13,7 +13,7 @@ using Xunit;
 
 /// <summary>
 /// The UI shell: pages, level select, main menu, shop, partners (this file); time-limited tasks,
-/// pop-ups, the guide and settings (UiShellTests2.cs).
+/// pop-ups, the guide and settings (UiShellTests.TasksPopUpsGuideSettings.cs).
 /// </summary>
 public partial class UiShellTests : GameTest
 {
@@ -139,7 +139,6 @@ public partial class UiShellTests : GameTest
         return (PartnerContext)holder.Context;
     }
 
-    // Job 15
     [Fact]
     public void PagesKeepHistoryWalkBackSaveBoundValuesAndEscapeExits()
     {
@@ -177,7 +176,6 @@ public partial class UiShellTests : GameTest
         Assert.True(Application.IsQuitRequested);
     }
 
-    // Job 13
     [Fact]
     public void LevelSelectShowsCurrentLevelFliesCrownAddsExpAndGrantsPartAwards()
     {
@@ -231,7 +229,6 @@ public partial class UiShellTests : GameTest
         Assert.True(MonoSingletonBase<UIControllerMono>.Instance.AwardsMono.gameObject.activeSelf);
     }
 
-    // Job 13
     [Fact]
     public void LevelSelectSidePanelsToggleAndTaskAwardPanelOpensAndCloses()
     {
@@ -286,7 +283,6 @@ public partial class UiShellTests : GameTest
         return (MainUIContext)holder.Context;
     }
 
-    // Job 16
     [Fact]
     public void MainMenuSwitchesRolesBuysWithGemsAndEntersTheLevelOnlyWithAnOwnedRole()
     {
@@ -327,7 +323,7 @@ public partial class UiShellTests : GameTest
         Assert.Equal(FightType.common, GlobalVarMgr.CurFightType);
     }
 
-    // Job 16: the price rules, the gift-pack role, the other modes and the gift buttons
+    // The price rules, the gift-pack role, the other modes and the gift buttons
     [Fact]
     public void MainMenuPricesInGoldFromTheBuyLevelAndOpensGiftPacksForPackRoles()
     {
@@ -372,7 +368,6 @@ public partial class UiShellTests : GameTest
         Assert.True(main.Gift3);
     }
 
-    // Job 17
     [Fact]
     public void ShopListsSortedPacksMarksBoughtAndUnpaidBuyingFailsThenSignatureCheckQuits()
     {
@@ -406,7 +401,7 @@ public partial class UiShellTests : GameTest
         Assert.True(Application.IsQuitRequested);
     }
 
-    // Job 17: a paid answer (set by this test) gives the pack's items and marks it bought
+    // A paid answer (set by this test) gives the pack's items and marks it bought
     [Fact]
     public void ShopPaidPackGivesItsItemsAndIsMarkedBought()
     {
@@ -437,7 +432,6 @@ public partial class UiShellTests : GameTest
         Assert.Equal("pay:0104", AndroidDevice.Calls.Last());
     }
 
-    // Job 18
     [Fact]
     public void PartnerUpgradesWithGoldAndPiecesCoveringShortPiecesFromUniversalOnes()
     {
@@ -485,7 +479,7 @@ public partial class UiShellTests : GameTest
         Assert.Equal(30, partner.PieceCount);
     }
 
-    // Job 18: too few pieces of either kind; enough own pieces unlock and select the partner
+    // Too few pieces of either kind; enough own pieces unlock and select the partner
     [Fact]
     public void PartnerShortOfPiecesTipsAndUnlockWithOwnPiecesSelectsIt()
     {

@@ -59,7 +59,6 @@ public partial class UiShellTests
         return texts.ToArray();
     }
 
-    // Job 19
     [Fact]
     public void LimitedTimeTaskShowsProgressAndClaimsAwardsOnceWithMarkers()
     {
@@ -101,7 +100,7 @@ public partial class UiShellTests
         Assert.Equal("500", Db.GetGameInfo("Gold"));
     }
 
-    // Job 19: the day the activity is on marks earlier days over and later ones not started
+    // The day the activity is on marks earlier days over and later ones not started
     [Fact]
     public void LimitedTimeActiveDayMarksPastDaysOverAndEndsAfterTheLastDay()
     {
@@ -123,7 +122,6 @@ public partial class UiShellTests
         Assert.Equal("", check.GetTicks());
     }
 
-    // Job 20
     [Fact]
     public void PopUpsShowGiftPacksAndMessagesAndRunTheirCallbacksOnce()
     {
@@ -205,7 +203,6 @@ public partial class UiShellTests
         return GameObject.Find("Canvas").transform.Find(path).gameObject;
     }
 
-    // Job 21
     [Fact]
     public void GuideStepsFollowThePassedLevels()
     {
@@ -259,7 +256,7 @@ public partial class UiShellTests
         Assert.False(guide.IsGuiding);
     }
 
-    // Job 21: after level 4 the new role panel starts level 4 with the trial role; three crowns end the guide
+    // After level 4 the new role panel starts level 4 with the trial role; three crowns end the guide
     [Fact]
     public void GuideAfterLevelFourTriesTheNewRoleThenEndsWithThreeCrowns()
     {
@@ -290,7 +287,6 @@ public partial class UiShellTests
         Assert.False(Find("Guide/NewRoleUI").activeSelf);
     }
 
-    // Job 36
     [Fact]
     public void SettingsMoreGamesAndExitGoThroughTheConnector()
     {
