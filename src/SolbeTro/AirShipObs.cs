@@ -29,8 +29,7 @@ namespace SolbeTro
 			if (!isActive)
 				return;
 			AudioManger.Instance.PlaySound(AudioManger.SoundName.Role_Dub_BeHurt);
-			int hurtValue = hurt;
-			MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= hurtValue;
+			MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= hurt;
 			RoleController.Instance.TouchObstacle(true);
 		}
 

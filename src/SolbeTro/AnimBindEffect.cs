@@ -23,12 +23,12 @@ namespace SolbeTro
             {
                 return;
             }
-            var info = ani.GetComponent<AnimBindEffect>();
-            if (info == null)
+            var existing = ani.GetComponent<AnimBindEffect>();
+            if (existing == null)
             {
-                var bindinfo = ani.gameObject.AddComponent<AnimBindEffect>();
-                bindinfo.Effect = Effect;
-                bindinfo.EffectTran = EffectTran;
+                var copy = ani.gameObject.AddComponent<AnimBindEffect>();
+                copy.Effect = Effect;
+                copy.EffectTran = EffectTran;
             }
         }
 
@@ -54,7 +54,7 @@ namespace SolbeTro
                 var effect = tran.FindChild(Effect.name);
                 if (effect == null)
                 {
-                    var effectobj = GameObject.Instantiate(Effect) as GameObject;
+                    var effectobj = GameObject.Instantiate(Effect);
                     effectobj.name = Effect.name;
                     effectobj.transform.SetParent(tran, false);
                     effectobj.transform.SetLayerRecursive(20);

@@ -378,29 +378,25 @@ namespace SolbeTro
 		/// </summary>
 		public void SpringForward(float useTime)
 		{
-			float dfTime = 0.833f;
+			float baseLength = 0.833f;
 
-			float dfSpeed = dfTime / useTime;
-
-			SetSpeed(dfSpeed);
+			SetSpeed(baseLength / useTime);
 
 			anim.SetTrigger("SprForwardTrigger");
 		}
 
 		public void SpringSide(float useTime)
 		{
-			float dfTime = 0.667f;
-			float dfSpeed = dfTime / useTime;
+			float baseLength = 0.667f;
 
-			SetSpeed(dfSpeed);
+			SetSpeed(baseLength / useTime);
 			anim.SetTrigger("SprSideTrigger");
 		}
 
 		public void SpringPersistent(float useTime)
 		{
-			float dfTime = 0.167f;
-			float dfSpeed = dfTime / useTime;
-			SetSpeed(dfSpeed);
+			float baseLength = 0.167f;
+			SetSpeed(baseLength / useTime);
 			anim.SetTrigger("SprPersistentTrigger");
 		}
 		#endregion

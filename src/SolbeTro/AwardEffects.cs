@@ -13,7 +13,7 @@ public class AwardEffects : MonoBehaviour {
             }
         }
         if (effect == "AchievementFinishEffect") {
-            AchievementFinishEffect.gameObject.SetActive(true);
+            AchievementFinishEffect.SetActive(true);
             // The return value is the time in seconds that callers may wait for the effect; 0
             // means nothing was shown.
             return 0.5f;
@@ -23,7 +23,7 @@ public class AwardEffects : MonoBehaviour {
 
     public void Disable(string effect) {
         if (effect == "AchievementFinishEffect") {
-            AchievementFinishEffect.gameObject.SetActive(false);
+            AchievementFinishEffect.SetActive(false);
         }
     }
 }

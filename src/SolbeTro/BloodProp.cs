@@ -12,9 +12,9 @@ namespace SolbeTro
             base.GetItem();
 
             // Adds the prop score bonus and one health point, no coins.
-            int CurScore = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_score_prop);
-            MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurScore += CurScore;
-            GameUIControl.Instance.ShowScoreAndCoin(CurScore, 0);
+            int bonusScore = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_score_prop);
+            MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurScore += bonusScore;
+            GameUIControl.Instance.ShowScoreAndCoin(bonusScore, 0);
 
             RoleController.Instance.PlayRestorePowerParticle();
             int propHp = 1;

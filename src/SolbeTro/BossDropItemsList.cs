@@ -111,8 +111,8 @@ namespace SolbeTro {
                 SpriteRenderer spriteRenderer = item.GetComponent<SpriteRenderer>();
                 spriteRenderer.color = new Color(1, 1, 1, 1);
                 //只有两种情况，金币或银币
-                int index = i < coinCount ? 4040 : 4000;
-                spriteRenderer.sprite = ImageLoad.Instance.NewSprite(DropItemManager.GetItemSprite(index));
+                int itemId = i < coinCount ? 4040 : 4000;
+                spriteRenderer.sprite = ImageLoad.Instance.NewSprite(DropItemManager.GetItemSprite(itemId));
                 //动画实现
                 Sequence mySequence = DOTween.Sequence().SetId("BossDropItemSequence");
                 float popHeight = Random.Range(minPopupHight, maxPopupHight);
@@ -202,8 +202,7 @@ namespace SolbeTro {
         /// <param name="theta">角度（弧度制）</param>
         /// <returns></returns>
         private Vector3 CalculateAngleToPoint(Vector3 center, float radius, float theta) {
-            Vector3 p = new Vector3(center.x + radius * Mathf.Cos(theta), center.y + radius * Mathf.Sin(theta), 0);
-            return p;
+            return new Vector3(center.x + radius * Mathf.Cos(theta), center.y + radius * Mathf.Sin(theta), 0);
         }
 
     }

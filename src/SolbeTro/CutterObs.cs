@@ -22,8 +22,8 @@ namespace SolbeTro
             }
 
             if (parti == null) {
-				Transform mixerTran = ExtensionTool.FindChildByName(this.transform, "Effect");
-				parti = mixerTran.GetChild(0).GetComponent<ParticleSystem>();
+				Transform effectTran = ExtensionTool.FindChildByName(this.transform, "Effect");
+				parti = effectTran.GetChild(0).GetComponent<ParticleSystem>();
             }
         }
 
@@ -33,8 +33,7 @@ namespace SolbeTro
 			if (!isActive)
 				return;
 			AudioManger.Instance.PlaySound(AudioManger.SoundName.Role_Dub_BeHurt);
-			int hurtValue = hurt;
-			MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= hurtValue;
+			MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= hurt;
 			RoleController.Instance.TouchObstacle(true);
 		}
 

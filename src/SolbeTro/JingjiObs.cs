@@ -17,15 +17,15 @@ namespace SolbeTro
             if (!isActive)
                 return;
             base.Init();
-            Transform animTran = ExtensionTool.FindChildByName(this.transform, "Model");
-            if (animTran != null) {
-                anim = animTran.GetChild(0).GetComponent<Animator>();
+            Transform model = ExtensionTool.FindChildByName(this.transform, "Model");
+            if (model != null) {
+                anim = model.GetChild(0).GetComponent<Animator>();
                 // Moves the controller from the Model root onto its first child and removes the
                 // root Animator, so only one Animator drives the model.
-                Animator typeComp = animTran.GetComponent<Animator>();
-                if (typeComp != null) {
-                    anim.runtimeAnimatorController = typeComp.runtimeAnimatorController;
-                    Destroy(typeComp);
+                Animator holderAnim = model.GetComponent<Animator>();
+                if (holderAnim != null) {
+                    anim.runtimeAnimatorController = holderAnim.runtimeAnimatorController;
+                    Destroy(holderAnim);
                 }
             }
             if (anim != null) {
@@ -47,8 +47,7 @@ namespace SolbeTro
             base.GetItem();
             AudioManger.Instance.PlaySound(AudioManger.SoundName.Role_Dub_BeHurt);
 
-            int hurtValue = hurt;
-            MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= hurtValue;
+            MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= hurt;
             RoleController.Instance.TouchObstacle(true);
         }
 

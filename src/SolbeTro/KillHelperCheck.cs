@@ -13,7 +13,7 @@ namespace SolbeTro
         public static KillHelperCheck Instance;
 
         Transform roleTran;
-        BoxCollider col;
+        BoxCollider killCollider;
         [HideInInspector]
         public bool KillHelperState = false;
 
@@ -31,11 +31,11 @@ namespace SolbeTro
             // cannot be requested.
             if (colliderSize == default(Vector3))
             {
-                col.size = new Vector3(0.3f, 1.5f, 1.5f);
+                killCollider.size = new Vector3(0.3f, 1.5f, 1.5f);
             }
             else
             {
-                col.size = colliderSize;
+                killCollider.size = colliderSize;
             }
             // Parents first to snap to the hero's position, then unparents unless followRole is
             // set, so the sweep runs in world space from there.
@@ -65,11 +65,11 @@ namespace SolbeTro
             KillHelperState = true;
             if (colliderSize == default(Vector3))
             {
-                col.size = new Vector3(0.3f, 1.5f, 1.5f);
+                killCollider.size = new Vector3(0.3f, 1.5f, 1.5f);
             }
             else
             {
-                col.size = colliderSize;
+                killCollider.size = colliderSize;
             }
             transform.SetParent(roleTran);
             transform.localPosition = Vector3.zero;
@@ -82,7 +82,7 @@ namespace SolbeTro
         void Awake()
         {
             Instance = this;
-            col = GetComponent<BoxCollider>();
+            killCollider = GetComponent<BoxCollider>();
         }
 
         void OnTriggerEnter(Collider col)
@@ -91,8 +91,8 @@ namespace SolbeTro
             {
                 if (KillHelperState)
                 {
-                    ObstacleBase obj;
-                    if ((obj = col.transform.FindComponentInParents<ObstacleBase>()) != null)
+                    ObstacleBase obstacle;
+                    if ((obstacle = col.transform.FindComponentInParents<ObstacleBase>()) != null)
                     {
                         MonsterObs monsterObs;
                         if ((monsterObs = col.transform.FindComponentInParents<MonsterObs>()) != null)
@@ -103,7 +103,7 @@ namespace SolbeTro
                         }
                         else
                         {
-                            obj.FinalHit();
+                            obstacle.FinalHit();
                         }
                     }
                 }
@@ -112,7 +112,7 @@ namespace SolbeTro
 
         void MonsterBeAttack(MonsterObs monster)
         {
-            MonsterCheck.Instance.RemoveMonsterFromList(monster as MonsterObs);
+            MonsterCheck.Instance.RemoveMonsterFromList(monster);
             // Stops counting once the count passes maxPrefectTime, so it can reach at most max
             // plus 1.
             if (MonsterCheck.Instance.prefectTime <= MonsterCheck.Instance.maxPrefectTime)

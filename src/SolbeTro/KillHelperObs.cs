@@ -17,15 +17,15 @@ namespace SolbeTro
         public override void Init()
 		{
 			base.Init();
-			Transform animTran = ExtensionTool.FindChildByName(this.transform, "Model");
-			if (animTran != null)
+			Transform model = ExtensionTool.FindChildByName(this.transform, "Model");
+			if (model != null)
 			{
-				anim = animTran.GetChild(0).GetComponent<Animator>();
-				Animator typeComp = animTran.GetComponent<Animator>();
-				if (typeComp != null)
+				anim = model.GetChild(0).GetComponent<Animator>();
+				Animator holderAnim = model.GetComponent<Animator>();
+				if (holderAnim != null)
 				{
-					anim.runtimeAnimatorController = typeComp.runtimeAnimatorController;
-					Destroy(typeComp);
+					anim.runtimeAnimatorController = holderAnim.runtimeAnimatorController;
+					Destroy(holderAnim);
 				}				
 			}
 			if(anim != null)

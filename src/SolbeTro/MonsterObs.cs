@@ -278,11 +278,11 @@ namespace SolbeTro
                 // count toward the mission and may restore health.
                 if (isTreadMons)
                 {
-                    int CurScore = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_score_tread);
-                    int CurCoin = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_coin_tread);
-                    GameUIControl.Instance.ShowScoreAndCoin(CurScore, CurCoin);
-                    MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurScore += CurScore;
-                    MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurCoin += CurCoin;
+                    int bonusScore = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_score_tread);
+                    int bonusCoin = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_coin_tread);
+                    GameUIControl.Instance.ShowScoreAndCoin(bonusScore, bonusCoin);
+                    MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurScore += bonusScore;
+                    MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurCoin += bonusCoin;
 
                     MonoSingletonBase<GameInfo>.Instance.MissionCheck.TreadSLMCounts ++;
                     
@@ -460,13 +460,13 @@ namespace SolbeTro
 
                     // Perfect kills also add the property bonus score and coin in boss space too,
                     // on top of scoreAdd.
-                    int CurScore = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_score_perfect);
-                    int CurCoin = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_coin_perfect);
+                    int bonusScore = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_score_perfect);
+                    int bonusCoin = (int)MonoSingletonBase<GameInfo>.Instance.PropertyAdd.GetPropertyAdd(PropertyAddType.Playing_coin_perfect);
 
-                    MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurScore += CurScore;
-                    MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurCoin += CurCoin;
+                    MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurScore += bonusScore;
+                    MonoSingletonBase<GameInfo>.Instance.AccountCheck.CurCoin += bonusCoin;
 
-                    GameUIControl.Instance.ShowScoreAndCoin(CurScore, CurCoin);
+                    GameUIControl.Instance.ShowScoreAndCoin(bonusScore, bonusCoin);
 
                     break;
             }

@@ -22,12 +22,12 @@ namespace SolbeTro
 
         void OnTriggerEnter(Collider col)
         {
-            ObstacleBase obj = null;
+            ObstacleBase obstacle = null;
             if (col.CompareTag("Item"))
             {
-                if ((obj= col.transform.GetComponentInParent<ObstacleBase>())!=null)
+                if ((obstacle= col.transform.GetComponentInParent<ObstacleBase>())!=null)
                 {
-                    ObstacleList.Add(obj);
+                    ObstacleList.Add(obstacle);
                 }
             }
         }

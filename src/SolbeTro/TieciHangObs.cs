@@ -21,11 +21,11 @@ namespace SolbeTro
         {
             // Swings between -Angle/2 and +Angle/2, e.g. 50 gives ±25 degrees, looping forever
             // with Yoyo.
-            float negAngle = Angle / 2;
-            this.transform.localRotation = Quaternion.Euler(new Vector3(-negAngle, 0, 0));
+            float halfAngle = Angle / 2;
+            this.transform.localRotation = Quaternion.Euler(new Vector3(-halfAngle, 0, 0));
             // Kills the previous swing so restarts do not stack loops.
             DOTween.Kill(this.transform,false);
-            this.transform.DOLocalRotate(new Vector3(negAngle, 0, 0), Time, RotateMode.Fast).SetEase(Ease.InOutQuad).SetLoops(-1, LoopType.Yoyo);
+            this.transform.DOLocalRotate(new Vector3(halfAngle, 0, 0), Time, RotateMode.Fast).SetEase(Ease.InOutQuad).SetLoops(-1, LoopType.Yoyo);
         }
 
     }

@@ -78,9 +78,8 @@ namespace SolbeTro
 
             AudioManger.Instance.PlaySound(AudioManger.SoundName.Role_Dub_BeHurt);//角色受伤语音
             // Costs hurt health directly, the same rule as monsters.
-            int runHurt = this.hurt;
             //受伤减少血量直接处理，不使用事件分发
-            MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= runHurt;
+            MonoSingletonBase<GameInfo>.Instance.RoleInfo.CurHp -= this.hurt;
             RoleController.Instance.TouchObstacle(true);
         }
 
