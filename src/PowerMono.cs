@@ -13,20 +13,20 @@ public class PowerMono : MonoBehaviour
 {
     public Text TimeRemain;//体力倒计时
     private int period = 5;//回复周期
-    private int powerItemId = 3;//道具id
+    private int powerItemId = (int)PropType.Power;//道具id
 
     private void OnEnable()
     {
         DateTime lastTime = new DateTime((Singleton<DBMgr>.Instance.GetGameInfo("PowerLastAddTime")).ToLong());
-        double totalM = TimeTool.GetDiff(DateTime.Now, lastTime, "M");
+        double totalMinutes = TimeTool.GetDiff(DateTime.Now, lastTime, "M");
         int Power = (Singleton<DBMgr>.Instance.GetGameInfo("Power")).ToInt();
         int PowerLimit = (Singleton<DBMgr>.Instance.GetGameInfo("PowerLimit")).ToInt();
 
         // Whole refill periods since the last save; at 5 minutes each, 23 minutes gives 4 points.
-        int t1 = (int)(totalM / period);//已经恢复多少体力
+        int recoveredPower = (int)(totalMinutes / period);//已经恢复多少体力
         //(考虑体力耗尽情况)
-        int t2 = (int)((totalM - t1 * period) * 60);//(剩下的秒数)
-        if (t1 > 0)
+        int leftoverSeconds = (int)((totalMinutes - recoveredPower * period) * 60);//(剩下的秒数)
+        if (recoveredPower > 0)
         {
             if (Power >= PowerLimit)
             {
@@ -34,7 +34,7 @@ public class PowerMono : MonoBehaviour
             else
             {
                 // When the refill would pass the limit, only the gap up to the limit is added.
-                if (Power + t1 > PowerLimit)
+                if (Power + recoveredPower > PowerLimit)
                 {
                     if (Power < PowerLimit)
                     {
@@ -43,21 +43,21 @@ public class PowerMono : MonoBehaviour
                 }
                 else
                 {
-                    ItemUtil.Add(powerItemId, t1);
+                    ItemUtil.Add(powerItemId, recoveredPower);
                 }
             }
             //剩下的进度,
-            Singleton<DBMgr>.Instance.SaveGameInfo("PowerLastAddTime", DateTime.Now.AddSeconds(-t2).Ticks.ToString());
+            Singleton<DBMgr>.Instance.SaveGameInfo("PowerLastAddTime", DateTime.Now.AddSeconds(-leftoverSeconds).Ticks.ToString());
         }
 
         // The coroutine is started by name, so it must also be stopped by name, or re-entering
         // would run two countdowns.
         StopCoroutine("DoJiShi");
-        if (Power + t1 < PowerLimit)
+        if (Power + recoveredPower < PowerLimit)
         {
             // The countdown covers what is left of the period, for example 300 - 180 = 120
             // seconds.
-            StartCoroutine("DoJiShi", period * 60 - t2);
+            StartCoroutine("DoJiShi", period * 60 - leftoverSeconds);
         }
         else
         {

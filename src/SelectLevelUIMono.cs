@@ -66,9 +66,8 @@ public class SelectLevelUIMono : UIBoxMono
         // Maps a level id onto its slot among the 20 level items on the page: id 20 gives index
         // 19, id 21 gives index 0, id 40 gives index 19. An id of 0 or below gives a negative
         // index.
-        int itemIndex = ((id % 20) == 0 ? 20 : id % 20) - 1;
-        Dictionary<int, string> AllLevelData = Singleton<DBMgr>.Instance.GetPublicInfoDict("AllLevelData");
-        int type = ExtensionTool.ToInt(AllLevelData[id]);
+        int itemIndex = ((id % SelectLevelModel.LevelsPerPart) == 0 ? SelectLevelModel.LevelsPerPart : id % SelectLevelModel.LevelsPerPart) - 1;
+        int type = ExtensionTool.ToInt(Singleton<DBMgr>.Instance.GetPublicInfoDict("AllLevelData")[id]);
         // Crown types run from 1 to 3 and index sTypes from 0, so type 1 loads imgcrown03 and type
         // 3 loads imgcrown01. Any other type throws.
         iType.sprite = ImageLoad.Instance.NewSprite(sTypes[type - 1]);
@@ -121,7 +120,7 @@ public class SelectLevelUIMono : UIBoxMono
         iExp.text = "经验+" + addExp;
         iExp.gameObject.SetActive(true);
         int GameCurSelectLevel = ExtensionTool.ToInt(Singleton<DBMgr>.Instance.GetGameInfo("GameCurSelectLevel"));
-        int itemIndex = ((GameCurSelectLevel % 20) == 0 ? 20 : GameCurSelectLevel % 20) - 1;
+        int itemIndex = ((GameCurSelectLevel % SelectLevelModel.LevelsPerPart) == 0 ? SelectLevelModel.LevelsPerPart : GameCurSelectLevel % SelectLevelModel.LevelsPerPart) - 1;
         iExp.transform.position = LevelItems[itemIndex].GetComponent<LevelItemMono>().typeRect.transform.position;
         Sequence sequence = DOTween.Sequence();
         sequence.Append(iExp.transform.DOMove(ExpTargetMoveTo.position, 0.6f).OnComplete(() =>
@@ -315,22 +314,22 @@ public class SelectLevelUIMono : UIBoxMono
         Dictionary<int, string> timeLimitsTaskCurState = Singleton<DBMgr>.Instance.GetPublicInfoDict("TimeLimitsTaskCurState");
         Dictionary<int, Dictionary<string, string>> timeLimitsInfo = Singleton<ConfigData>.Instance.TimeLimitsInfo;
         Dictionary<int, Dictionary<string, string>> timeLimitsConfig = Singleton<DBMgr>.Instance.GetConfigDic("TimeLimitsTask");
-        int ticks = MonoSingletonBase<TimeLimitsTaskMgr>.Instance.CheckTaskCondition(taskId, ExtensionTool.ToInt(timeLimitsConfig[taskId]["TaskId"]));
-        int value = ExtensionTool.ToInt(timeLimitsInfo[taskId]["Target"]);
+        int progress = MonoSingletonBase<TimeLimitsTaskMgr>.Instance.CheckTaskCondition(taskId, ExtensionTool.ToInt(timeLimitsConfig[taskId]["TaskId"]));
+        int target = ExtensionTool.ToInt(timeLimitsInfo[taskId]["Target"]);
         // Progress is capped at the target, so the slider never goes past full and the text never
         // shows more than target/target.
-        if (ticks > value)
+        if (progress > target)
         {
-            ticks = value;
+            progress = target;
         }
         if (slider != null)
         {
             // A target of 0 is shown as a full slider rather than dividing by zero.
-            slider.value = value == 0 ? 1 : (float)ticks / value;
+            slider.value = target == 0 ? 1 : (float)progress / target;
         }
         if (tips != null)
         {
-            tips.text = ticks + "/" + value;
+            tips.text = progress + "/" + target;
 
         }
     }

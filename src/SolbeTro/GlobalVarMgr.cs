@@ -29,7 +29,7 @@ namespace SolbeTro
         /// <summary>
         /// 第一个显示的界面名，空表示还没有
         /// </summary>
-        public static string isFirstUI = string.Empty;
+        public static string firstUIPage = string.Empty;
 
         public static bool isFirstIntoUI = true;
     }

@@ -48,12 +48,12 @@ namespace SolbeTro
                         Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropCount", id, (count - 1).ToString());
 
                         if (!isGameUsing)
-                            Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", id, "true".ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", id, "true");
                     }
                     else
                     {
                         if (isGameUsing)
-                            Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", id, "false".ToString());
+                            Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", id, "false");
                     }
                 }
             }
@@ -68,7 +68,7 @@ namespace SolbeTro
                     bool isGameUsing = propGameUsingDict[id].ToBool();
 
                     if (isGameUsing)
-                        Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", id, "false".ToString());
+                        Singleton<DBMgr>.Instance.SavePublicInfo("OpenPropGameUsingState", id, "false");
                 }
             }
         }

@@ -85,11 +85,11 @@ namespace SolbeTro
         {
             for (int i = 0; i < Speed.Count; i++)
             {
-                int x = UnityEngine.Random.Range(0, SpeedRate.Count);
+                int rateIndex = UnityEngine.Random.Range(0, SpeedRate.Count);
                 // Rate 2 moves 100 units per second, and the swim animation runs at 0.8 speed,
                 // which is 8 FPS.
-                Speed[i] = SpeedRate[x] * 50;
-                BearTrans[i].GetComponent<BearSwim2DAnim>().SetSpeed(SpeedRate[x] * 0.4f);
+                Speed[i] = SpeedRate[rateIndex] * 50;
+                BearTrans[i].GetComponent<BearSwim2DAnim>().SetSpeed(SpeedRate[rateIndex] * 0.4f);
             }
         }
 
@@ -114,9 +114,9 @@ namespace SolbeTro
             }
         }
 
-        void SetTexture(Texture text)
+        void SetTexture(Texture texture)
         {
-            Photo.texture = text;
+            Photo.texture = texture;
             Photo.gameObject.SetActive(true);
             DesText.gameObject.SetActive(true);
         }
@@ -143,10 +143,10 @@ namespace SolbeTro
             if (GlobalVarMgr.loadingSceneType == LoadingType.type_runScene)
             {
                 Scene scene = SceneManager.GetSceneByName("RunScene");
-                GameObject obj1 = GameObject.Find("(Singleton)SolbeTro.GameInfo");
-                GameObject obj2 = GameObject.Find("(Singleton)SolbeTro.RunGuideController");
-                SceneManager.MoveGameObjectToScene(obj1, scene);
-                SceneManager.MoveGameObjectToScene(obj2, scene);
+                GameObject gameInfoObj = GameObject.Find("(Singleton)SolbeTro.GameInfo");
+                GameObject runGuideObj = GameObject.Find("(Singleton)SolbeTro.RunGuideController");
+                SceneManager.MoveGameObjectToScene(gameInfoObj, scene);
+                SceneManager.MoveGameObjectToScene(runGuideObj, scene);
             }
 
             StartCoroutine(IntoGame());
@@ -183,7 +183,7 @@ namespace SolbeTro
             // Paid only for a bet on the winner; with no bet (0) nothing is paid.
             if (SelectId > 0 && SelectId == WinId)
             {
-                ItemUtil.Add(1, 100);
+                ItemUtil.Add(PropType.Gold, 100);
             }
         }
 
@@ -201,8 +201,7 @@ namespace SolbeTro
         /// </summary>
         public void ToShowPhoto()
         {
-            CameraRenderUtil util = CameraTran.GetComponent<CameraRenderUtil>();
-            util.SetRender(SetTexture);
+            CameraTran.GetComponent<CameraRenderUtil>().SetRender(SetTexture);
             Transform texTran = Photo.transform;
             Sequence seq = DOTween.Sequence();
             texTran.DOLocalMoveY(-20, 0.4f);

@@ -18,7 +18,7 @@ namespace SolbeTro
         float progress;
 
         float maxWaitTime = 2;
-        float st;
+        float awakeTime;
         public bool isJianKangGongGaoClicked;
 
         void Awake()
@@ -31,7 +31,7 @@ namespace SolbeTro
             logoGO = canvasLoading.FindChild("Image").gameObject;
             logoGO.SetActive(false);
 
-            st = Time.time;
+            awakeTime = Time.time;
         }
 
         void Start()
@@ -119,7 +119,7 @@ namespace SolbeTro
 
             // Waits for the payment init callback, but only while init is running and at most 2s
             // after Awake.
-            while (!PayBuildPayManage.Instance.isInitCallBacked && PayBuildPayManage.Instance.isIniting && Time.time - st <= maxWaitTime)
+            while (!PayBuildPayManage.Instance.isInitCallBacked && PayBuildPayManage.Instance.isIniting && Time.time - awakeTime <= maxWaitTime)
                 yield return 0;
 
             // Clears the in-progress flag so a late callback cannot hold up the next load.

@@ -21,7 +21,7 @@ namespace SolbeTro
         public RenderHeads.Media.AVProVideo.MediaPlayer mediaPlayer;
         private GameObject logoGO;
         Image ImageLoGo;
-        private Image Image;
+        private Image panelNormalImage;
         public static Slider SliderLoad;
 
         private GameObject MoviePlayer;
@@ -35,7 +35,7 @@ namespace SolbeTro
             logoGO = transform.Find("Image").gameObject;
             MoviePlayer = transform.Find("MoviePlayer").gameObject;
             ImageLoGo = transform.Find("LoadingPanel/SwinGame/ImageBg/ImageLoGo").GetComponent<Image>();
-            Image = transform.Find("LoadingPanel/PanelNormal/Image").GetComponent<Image>();
+            panelNormalImage = transform.Find("LoadingPanel/PanelNormal/Image").GetComponent<Image>();
             SliderLoad = transform.Find("LoadingPanel/PanelNormal/Slider").GetComponent<Slider>();
 
 
@@ -51,12 +51,12 @@ namespace SolbeTro
 
             // Start time for the payment-init wait at the end of loadScene; measured from Awake,
             // not from when loading began.
-            st = Time.time;
+            awakeTime = Time.time;
         }
         void Start()
         {
             ImageLoGo.sprite = Resources.Load<Sprite>("Load/logo_ZalroLix");
-            Image.sprite = Resources.Load<Sprite>("Load/logo_ZalroLix");
+            panelNormalImage.sprite = Resources.Load<Sprite>("Load/logo_ZalroLix");
             AudioManger.Instance.StopMusic();
             // UI-scene loads go through LoadingNormal; every other type uses the staged coroutine
             // below.
@@ -88,7 +88,7 @@ namespace SolbeTro
         }
 
         float progress;
-        private float st;
+        private float awakeTime;
         private float maxWaitTime = 2.0f;
         /// <summary>
         /// Progress is shown in stages: 0-50 one step per frame, 50-80 paced to fill about 2.5 s
@@ -188,7 +188,7 @@ namespace SolbeTro
             Time.timeScale = 1;
             // Waits at most until maxWaitTime (2 s) after Awake for the payment init callback, and
             // only while an init is in progress.
-            while (!PayBuildPayManage.Instance.isInitCallBacked && PayBuildPayManage.Instance.isIniting && Time.time - st <= maxWaitTime)
+            while (!PayBuildPayManage.Instance.isInitCallBacked && PayBuildPayManage.Instance.isIniting && Time.time - awakeTime <= maxWaitTime)
             {
                 yield return 0;
             }

@@ -48,7 +48,7 @@ namespace SolbeTro
                 ui.ShowPowerShop();
                 return;
             }
-            ItemUtil.Add(3, -powerCost);
+            ItemUtil.Add(PropType.Power, -powerCost);
             IntoGameUtil.DealWithIntoGame();
             GlobalVarMgr.loadingSceneType = LoadingType.type_runScene;
             MonoSingletonBase<SceneInMgr>.Instance.SetBackUI("SelectLevelUI");

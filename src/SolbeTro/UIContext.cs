@@ -200,8 +200,8 @@ namespace SolbeTro
             {
                 if (GlobalVarMgr.loadingSceneType == LoadingType.type_UIScene)
                 {
-                    var obj = GameObject.Find("MainUIScene");
-                    if (obj)
+                    var mainUIScene = GameObject.Find("MainUIScene");
+                    if (mainUIScene)
                     {
                     }
                 }
@@ -518,17 +518,17 @@ namespace SolbeTro
                 GlobalVarMgr.intoRoleUIPageCount++;
             }
             // "Default" is never recorded as the first UI. The first other page shown becomes
-            // isFirstUI, and isFirstIntoUI is cleared once a different page is entered. For
+            // firstUIPage, and isFirstIntoUI is cleared once a different page is entered. For
             // example, RoleUI then MainUI clears it on MainUI.
             if (curPage != "Default")
             {
-                if (GlobalVarMgr.isFirstUI == string.Empty)
+                if (GlobalVarMgr.firstUIPage == string.Empty)
                 {
-                    GlobalVarMgr.isFirstUI = curPage;
+                    GlobalVarMgr.firstUIPage = curPage;
                 }
                 else
                 {
-                    if (GlobalVarMgr.isFirstUI != curPage && GlobalVarMgr.isFirstIntoUI)
+                    if (GlobalVarMgr.firstUIPage != curPage && GlobalVarMgr.isFirstIntoUI)
                     {
                         GlobalVarMgr.isFirstIntoUI = false;
                         Debug.LogWarning("GlobalVarMgr.isFirstIntoUI:" + GlobalVarMgr.isFirstIntoUI);
