@@ -109,11 +109,11 @@ public class UI3DModel : MonoBehaviour
     {
         if (IsInitAnim)
         {
-            var mono = modelTran.GetComponent<PartnerAnimManager>();
-            if (mono)
+            var animManager = modelTran.GetComponent<PartnerAnimManager>();
+            if (animManager)
             {
-                mono.Init();
-                mono.Enter();
+                animManager.Init();
+                animManager.Enter();
             }
         }
     }

@@ -227,12 +227,12 @@ public class MainUIContext : Context
             if (info.GoldCost <= MonoSingletonBase<ContextMgr>.Instance.UI.Gold)
             {
                 ItemUtil.Add(PropType.Gold, -info.GoldCost);
-                Singleton<RoleModel>.Instance.SaveRoleBug(info);
+                Singleton<RoleModel>.Instance.SaveRoleBuy(info);
                 Singleton<EventDispatcher>.Instance.Dispatch("ShowEffect", 2);
             }
             else
             {
-                Singleton<PayControl>.Instance.ShowGiftPackResource_Type4(1, new Action(BuyBtn));
+                Singleton<PayControl>.Instance.ShowGiftPackResource_Type4(1, BuyBtn);
             }
         }
         else if (PayType == 2)
@@ -240,10 +240,10 @@ public class MainUIContext : Context
             if (info.ZhaohuanCost <= MonoSingletonBase<ContextMgr>.Instance.UI.Gem)
             {
                 ItemUtil.Add(PropType.Gem, -info.ZhaohuanCost);
-                Singleton<RoleModel>.Instance.SaveRoleBug(info);
+                Singleton<RoleModel>.Instance.SaveRoleBuy(info);
                 Singleton<EventDispatcher>.Instance.Dispatch("ShowEffect", 2);
             }
-            else Singleton<PayControl>.Instance.ShowGiftPackResource_Type4(2, new Action(BuyBtn));
+            else Singleton<PayControl>.Instance.ShowGiftPackResource_Type4(2, BuyBtn);
         }
         else if (PayType == 3)
         {

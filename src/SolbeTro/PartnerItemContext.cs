@@ -175,14 +175,14 @@ public class PartnerItemContext : Context
         if (MonoSingletonBase<ContextMgr>.Instance.UI.Gold < GoldCount)
         {
             // Retries UpLevel after the gift pack callback.
-            Singleton<PayControl>.Instance.ShowGiftPackResource_Type4(1, new System.Action(UpLevel));
+            Singleton<PayControl>.Instance.ShowGiftPackResource_Type4(1, UpLevel);
         }
         else if (PieceTotal < PieceCount)
         {
-            int needZuanshi = Singleton<DressModel>.Instance.NeedXPiece(Trait, PieceCount - PieceTotal);
-            if (needZuanshi <= MonoSingletonBase<ContextMgr>.Instance.UI.PartnerPieceCount)
+            int needXPiece = Singleton<DressModel>.Instance.NeedXPiece(Trait, PieceCount - PieceTotal);
+            if (needXPiece <= MonoSingletonBase<ContextMgr>.Instance.UI.PartnerPieceCount)
             {
-                MonoSingletonBase<WinManager>.Instance.OpenWin(WinManager.WindowType.Type3, new List<int>() { 120000, needZuanshi }, new System.Action(PayXPieceUp));
+                MonoSingletonBase<WinManager>.Instance.OpenWin(WinManager.WindowType.Type3, new List<int>() { 120000, needXPiece }, PayXPieceUp);
             }
             else
             {

@@ -45,7 +45,7 @@ namespace SolbeTro
                     //如果查找到给定名字的预设则实例化一份
                     if (itemPrefabs[i].name == name)
                     {
-                        Transform item = Transform.Instantiate(itemPrefabs[i]) as Transform;
+                        Transform item = Transform.Instantiate(itemPrefabs[i]);
                         ItemBase itemBase;
                         if ((itemBase = item.GetComponent<ItemBase>())!= null)
                         {
@@ -84,9 +84,9 @@ namespace SolbeTro
                                     {
                                         // Without a "Model" child the target stays unparented but
                                         // still takes the table's transform values.
-                                        Transform p = item.FindChildByName("Model");
-                                        if(p!= null)
-                                            target.SetParent(p);
+                                        Transform parent = item.FindChildByName("Model");
+                                        if(parent!= null)
+                                            target.SetParent(parent);
                                         target.localPosition = itemModelsInfo[j].LocalPos;
                                         target.localEulerAngles = itemModelsInfo[j].LocalRot;
                                         target.localScale = itemModelsInfo[j].LocalScal;
@@ -103,9 +103,9 @@ namespace SolbeTro
                                     if (target != null)
                                     {
                                         // Effects go under the "Effect" child by the same rule.
-                                        Transform p = item.FindChildByName("Effect");
-                                        if(p!= null)
-                                            target.SetParent(p);
+                                        Transform parent = item.FindChildByName("Effect");
+                                        if(parent!= null)
+                                            target.SetParent(parent);
                                         target.localPosition = itemEffectInfo[j].LocalPos;
                                         target.localEulerAngles = itemEffectInfo[j].LocalRot;
                                         target.localScale = itemEffectInfo[j].LocalScal;
@@ -132,8 +132,7 @@ namespace SolbeTro
                 //如果查找到给定名字的预设则实例化一份
                 if (roadprefabs[i].name == name)
                 {
-                    Transform item = Transform.Instantiate(roadprefabs[i]) as Transform;
-                    return item;
+                    return Transform.Instantiate(roadprefabs[i]);
                 }
             }
             return null;
@@ -146,8 +145,7 @@ namespace SolbeTro
                 //如果查找到给定名字的预设则实例化一份
                 if (itemModels[i].name == name)
                 {
-                    Transform item = Transform.Instantiate(itemModels[i]) as Transform;
-                    return item;
+                    return Transform.Instantiate(itemModels[i]);
                 }
             }
             return null;
@@ -155,30 +153,30 @@ namespace SolbeTro
 
         public Transform getImage(int itemId)
         {
-            Dictionary<int, Dictionary<string, string>> Item_dic = Singleton<DBMgr>.Instance.GetConfigDic("Item");
+            Dictionary<int, Dictionary<string, string>> itemTable = Singleton<DBMgr>.Instance.GetConfigDic("Item");
             // Throws if itemId or "Icon" is missing. Keeps only the file name, e.g.
             // "UI/Icons/coin" gives "coin".
-            string _path = Item_dic[itemId]["Icon"];
-            _path = _path.Substring( _path.LastIndexOf('/') + 1 , _path.Length - _path.LastIndexOf('/') - 1);
-            return getImageByName(_path);
+            string iconPath = itemTable[itemId]["Icon"];
+            iconPath = iconPath.Substring( iconPath.LastIndexOf('/') + 1 , iconPath.Length - iconPath.LastIndexOf('/') - 1);
+            return getImageByName(iconPath);
         }
 
         public Transform getImageByName(string name)
         {
             //Load ImageLoad
             if(GameObject.Find("ImageLoad")!=null){
-                ImageLoad t = GameObject.Find("ImageLoad").GetComponent<ImageLoad>();
+                ImageLoad imageLoad = GameObject.Find("ImageLoad").GetComponent<ImageLoad>();
                 //Create new GameObject
                 GameObject go = new GameObject(name);
                 //And then Create
-                SpriteRenderer ss = go.AddComponent<SpriteRenderer>();
+                SpriteRenderer spriteRenderer = go.AddComponent<SpriteRenderer>();
                 // Assigns and tests the sprite; on failure the new GameObject stays in the scene
                 // and null is returned.
-                if(ss.sprite = t.NewSprite(name))
+                if(spriteRenderer.sprite = imageLoad.NewSprite(name))
                 {
                     Transform item = go.transform;
                     // Order 10 draws the image above lower-order sprites.
-                    ss.sortingOrder = 10;
+                    spriteRenderer.sortingOrder = 10;
                     return item;
                 }
                 return null;
@@ -193,8 +191,7 @@ namespace SolbeTro
                 //如果查找到给定名字的预设则实例化一份
                 if (itemEffect[i].name == name)
                 {
-                    Transform item = Transform.Instantiate(itemEffect[i]) as Transform;
-                    return item;
+                    return Transform.Instantiate(itemEffect[i]);
                 }
             }
             return null;

@@ -33,10 +33,10 @@ namespace SolbeTro
                     // Names without an underscore, or starting with one, are skipped.
                     if (child.name.IndexOf('_') > 0)
                     {
-                        string str = child.name;
+                        string childName = child.name;
                         // The key keeps the underscore, e.g. "A_head" gives "_head", matching the
                         // part names used by the setters.
-                        string childKey = str.Substring(str.IndexOf('_'), str.Length - str.IndexOf('_'));
+                        string childKey = childName.Substring(childName.IndexOf('_'), childName.Length - childName.IndexOf('_'));
 
                         // TryAdd keeps the first active child found for each suffix.
                         DefalutDress.TryAdd(childKey,child);

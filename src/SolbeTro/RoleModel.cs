@@ -101,7 +101,7 @@ namespace SolbeTro
         /// <summary>
         /// 购买角色：等级 1 并保存
         /// </summary>
-        public void SaveRoleBug(RoleInfo info)
+        public void SaveRoleBuy(RoleInfo info)
         {
             SaveRoleLevel(info, 1);
             MainUIContext main = MonoSingletonBase<ContextMgr>.Instance.Main;

@@ -56,12 +56,11 @@ namespace SolbeTro
         {
             // GiftBuyTimes is indexed by the pack id minus 1, so ids are taken to be 1-based and
             // contiguous.
-            int isBoughtTimes = Singleton<DBMgr>.Instance.GetPublicInfo("GiftBuyTimes")[id.ToInt() - 1].ToInt();
-            Dictionary<int, Dictionary<string, string>> configDic = Singleton<DBMgr>.Instance.GetConfigDic("GiftPack");
-            int buyType = configDic[id.ToInt()]["ShopBuyType"].ToInt();
+            int boughtTimes = Singleton<DBMgr>.Instance.GetPublicInfo("GiftBuyTimes")[id.ToInt() - 1].ToInt();
+            int buyType = Singleton<DBMgr>.Instance.GetConfigDic("GiftPack")[id.ToInt()]["ShopBuyType"].ToInt();
             // Only packs with buy type 0 become unavailable after a purchase. Every other buy type
             // can be bought again.
-            if (buyType == 0 && isBoughtTimes >= 1)//是否显示buy
+            if (buyType == 0 && boughtTimes >= 1)//是否显示buy
             {
                 return true;
             }

@@ -7,7 +7,7 @@ namespace SolbeTro
 
         public Transform BindTran;
         public GameObject BindObj;
-        GameObject obj;
+        GameObject bindInstance;
 
         void Awake()
         {
@@ -18,17 +18,17 @@ namespace SolbeTro
         {
             // The instance is created on the first enable and kept; later enables only reactivate
             // it.
-            if(obj == null)
+            if(bindInstance == null)
             {
-                obj = GameObject.Instantiate(BindObj) as GameObject;
-                obj.name = BindObj.name;
+                bindInstance = GameObject.Instantiate(BindObj);
+                bindInstance.name = BindObj.name;
                 // Passing false keeps the prefab's local position, rotation and scale relative to
                 // BindTran.
-                obj.transform.SetParent(BindTran, false);
-                obj.transform.SetLayerRecursive(20);
+                bindInstance.transform.SetParent(BindTran, false);
+                bindInstance.transform.SetLayerRecursive(20);
             }
 
-            obj.SetActive(true);
+            bindInstance.SetActive(true);
             BindTran.gameObject.SetActive(true);
         }
 
@@ -37,9 +37,9 @@ namespace SolbeTro
         /// </summary>
         void OnDisable()
         {
-            if(obj)
+            if(bindInstance)
             {
-                obj.SetActive(false);
+                bindInstance.SetActive(false);
             }
         }
     }

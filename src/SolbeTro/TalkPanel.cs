@@ -69,10 +69,10 @@ namespace SolbeTro
             // both so the next pop starts the same way.
             NodeTran.DOScale(1, 0.5f);
             NodeTran.DOLocalMove(new Vector3(0, 50), 0.5f);
-            var context = Singleton<ConfigData>.Instance.TalkingText;
-            var rand = UnityEngine.Random.Range(1, context.Count + 1);
+            var talkingTexts = Singleton<ConfigData>.Instance.TalkingText;
+            var rand = UnityEngine.Random.Range(1, talkingTexts.Count + 1);
             // The configured text stores line breaks as a literal backslash-n.
-            ShowText.text = context[rand].Replace("\\n","\n");
+            ShowText.text = talkingTexts[rand].Replace("\\n","\n");
             Invoke("HideTalk", 3f);
 
         }

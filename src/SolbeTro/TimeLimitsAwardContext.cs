@@ -130,13 +130,13 @@ namespace SolbeTro
         }
 
         /// <summary>
-        /// Despite the parameter names, the awards are copied from target into source.
+        /// Copies the three awards from source into target.
         /// </summary>
-        public static void ReplaceAward(TimeLimitsAwardContext source, TimeLimitsAwardContext target)
+        public static void ReplaceAward(TimeLimitsAwardContext target, TimeLimitsAwardContext source)
         {
-            source.award1 = target.award1;
-            source.award2 = target.award2;
-            source.award3 = target.award3;
+            target.award1 = source.award1;
+            target.award2 = source.award2;
+            target.award3 = source.award3;
         }
     }
     public class TimeLimitsAwardItemContext : Context

@@ -168,19 +168,19 @@ namespace SolbeTro
         private readonly Property<TimeLimitsTaskState> timeLimitsTaskStateProperty = new Property<TimeLimitsTaskState>();
 
         /// <summary>
-        /// Copies every field from target into source, so existing bound contexts keep their
+        /// Copies every field from source into target, so existing bound contexts keep their
         /// identity and views bound to them refresh in place rather than being rebound.
         /// </summary>
-        public static void Replace(TimeLimitsTaskItemContext source, TimeLimitsTaskItemContext target)
+        public static void Replace(TimeLimitsTaskItemContext target, TimeLimitsTaskItemContext source)
         {
-            source.id = target.id;
-            source.award1 = target.award1;
-            source.award2 = target.award2;
-            source.award3 = target.award3;
-            source.taskId = target.taskId;
-            source.taskDesc = target.taskDesc;
-            source.taskTaget = target.taskTaget;
-            source.timeLimitsTaskState = target.timeLimitsTaskState;
+            target.id = source.id;
+            target.award1 = source.award1;
+            target.award2 = source.award2;
+            target.award3 = source.award3;
+            target.taskId = source.taskId;
+            target.taskDesc = source.taskDesc;
+            target.taskTaget = source.taskTaget;
+            target.timeLimitsTaskState = source.timeLimitsTaskState;
         }
     }
 }

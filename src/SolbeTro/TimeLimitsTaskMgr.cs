@@ -15,7 +15,7 @@ namespace SolbeTro
         /// Holds the progress computed by the last FinishTaskState call; CheckTaskCondition returns
         /// it, so it is only valid right after that call.
         /// </summary>
-        private int CurTask;
+        private int curProgress;
 
         public Action finishCallBack;
 
@@ -37,7 +37,7 @@ namespace SolbeTro
             bool isFinish = false;
 
             // Reset so an unhandled type reports zero progress.
-            CurTask = 0;
+            curProgress = 0;
             Dictionary<int, string> cacheDic = Singleton<DBMgr>.Instance.GetPublicInfoDict("TimeLimitsTaskCurState");
             Dictionary<int, Dictionary<string, string>> timeLimitsInfo = Singleton<ConfigData>.Instance.TimeLimitsInfo;
 
@@ -48,30 +48,30 @@ namespace SolbeTro
                 case TimeLimitsTaskType.GUANGQIA:
                     if (MonoSingletonBase<ContextMgr>.Instance.SelectLevel.CurLevel != null)
                     {
-                        CurTask = MonoSingletonBase<ContextMgr>.Instance.SelectLevel.CurLevel.Id - 1;
+                        curProgress = MonoSingletonBase<ContextMgr>.Instance.SelectLevel.CurLevel.Id - 1;
                     }
                     else
                     {
-                        CurTask = Singleton<SelectLevelModel>.Instance.GetPassedLevel();
+                        curProgress = Singleton<SelectLevelModel>.Instance.GetPassedLevel();
                     }
                     break;
                 case TimeLimitsTaskType.WUJIN:
-                    CurTask = Singleton<AchievementModel>.Instance.GetWuJinTaskTimes();
+                    curProgress = Singleton<AchievementModel>.Instance.GetWuJinTaskTimes();
                     break;
                 case TimeLimitsTaskType.JUESE:
-                    CurTask = Singleton<RoleModel>.Instance.GetRoleCount();
+                    curProgress = Singleton<RoleModel>.Instance.GetRoleCount();
                     break;
                 case TimeLimitsTaskType.HUOBAN:
-                    CurTask = Singleton<PartnerModel>.Instance.GetPartnerCount();
+                    curProgress = Singleton<PartnerModel>.Instance.GetPartnerCount();
                     break;
                 case TimeLimitsTaskType.DENGJI:
-                    CurTask = MonoSingletonBase<ContextMgr>.Instance.UI.Level;
+                    curProgress = MonoSingletonBase<ContextMgr>.Instance.UI.Level;
                     break;
                 case TimeLimitsTaskType.JINENG:
-                    CurTask = Singleton<AccountSkillModel>.Instance.AccountSkillLevel();
+                    curProgress = Singleton<AccountSkillModel>.Instance.AccountSkillLevel();
                     break;
                 case TimeLimitsTaskType.SHIZHUANG:
-                    CurTask = Singleton<DressModel>.Instance.GetDressCount();
+                    curProgress = Singleton<DressModel>.Instance.GetDressCount();
                     break;
                 default:
                     break;
@@ -80,7 +80,7 @@ namespace SolbeTro
             // Config and stored state are both keyed by the task type's numeric value; a type
             // missing from either throws KeyNotFoundException.
             int target = timeLimitsInfo[(int)type]["Target"].ToInt();
-            if (CurTask >= target && cacheDic[(int)type].ToInt() == 0)
+            if (curProgress >= target && cacheDic[(int)type].ToInt() == (int)TimeLimitsTaskState.NotFinish)
             {
                 isFinish = true;
             }
@@ -92,7 +92,6 @@ namespace SolbeTro
         /// </summary>
         public int CheckTaskCondition(int itemId, int taskId)
         {
-            int cur=0;
             if (FinishTaskState(itemId, (TimeLimitsTaskType)taskId))
             {
                 if (finishCallBack != null)
@@ -100,8 +99,7 @@ namespace SolbeTro
                     finishCallBack();
                 }
             }
-            cur = CurTask;
-            return cur;
+            return curProgress;
         }
     }
 }

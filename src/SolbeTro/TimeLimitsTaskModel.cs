@@ -19,7 +19,7 @@ namespace SolbeTro
 
         public void GetContext()
         {
-            Dictionary<int, Dictionary<string, string>> dic = Singleton<DBMgr>.Instance.GetConfigDic("TimeLimitsTask");
+            Dictionary<int, Dictionary<string, string>> taskTable = Singleton<DBMgr>.Instance.GetConfigDic("TimeLimitsTask");
             Dictionary<int, string> stateDic = Singleton<DBMgr>.Instance.GetPublicInfoDict("TimeLimitsTaskCurState");
             List<TimeLimitsTaskItemContext> ItemList = new List<TimeLimitsTaskItemContext>();
             List<TimeLimitsAwardContext> AwardList = new List<TimeLimitsAwardContext>();
@@ -27,33 +27,33 @@ namespace SolbeTro
 
             // Tabs are built in the key order of the stored state dictionary, and each key must
             // also exist in both config tables.
-            foreach (var kv in stateDic.Keys)
+            foreach (var taskId in stateDic.Keys)
             {
-                indexList.Add(kv);
+                indexList.Add(taskId);
             }
 
             foreach (var index in indexList)
             {
-                var dic1 = dic[index];
-                var dic2 = Singleton<ConfigData>.Instance.TimeLimitsInfo[index];
+                var taskRow = taskTable[index];
+                var infoRow = Singleton<ConfigData>.Instance.TimeLimitsInfo[index];
 
                 TimeLimitsTaskItemContext itemContext = new TimeLimitsTaskItemContext();
-                itemContext.id = ExtensionTool.ToInt(dic1["Id"]);
-                itemContext.taskId = ExtensionTool.ToInt(dic1["TaskId"]);
-                itemContext.award1 = GetAwardContext(dic1["reward_1"]);
-                itemContext.award2 = GetAwardContext(dic1["reward_2"]);
-                itemContext.award3 = GetAwardContext(dic1["reward_3"]);
+                itemContext.id = ExtensionTool.ToInt(taskRow["Id"]);
+                itemContext.taskId = ExtensionTool.ToInt(taskRow["TaskId"]);
+                itemContext.award1 = GetAwardContext(taskRow["reward_1"]);
+                itemContext.award2 = GetAwardContext(taskRow["reward_2"]);
+                itemContext.award3 = GetAwardContext(taskRow["reward_3"]);
                 // Stored state is looked up by the config row's Id, which is assumed to equal the
                 // state key.
                 itemContext.timeLimitsTaskState = (TimeLimitsTaskState)ExtensionTool.ToInt(stateDic[itemContext.id]);
-                itemContext.taskDesc = dic2["Dec"];
-                itemContext.taskTaget = ExtensionTool.ToInt(dic2["Target"]);
+                itemContext.taskDesc = infoRow["Dec"];
+                itemContext.taskTaget = ExtensionTool.ToInt(infoRow["Target"]);
                 ItemList.Add(itemContext);
 
                 TimeLimitsAwardContext awardContext = new TimeLimitsAwardContext();
-                awardContext.award1 = GetAwards(dic1["reward_1"]);
-                awardContext.award2 = GetAwards(dic1["reward_2"]);
-                awardContext.award3 = GetAwards(dic1["reward_3"]);
+                awardContext.award1 = GetAwards(taskRow["reward_1"]);
+                awardContext.award2 = GetAwards(taskRow["reward_2"]);
+                awardContext.award3 = GetAwards(taskRow["reward_3"]);
                 AwardList.Add(awardContext);
             }
 
@@ -70,8 +70,7 @@ namespace SolbeTro
             {
                 for (int i = 0; i < ItemList.Count; i++)
                 {
-                    TimeLimitsTaskItemContext newItem = ItemList[i];
-                    TimeLimitsTaskItemContext.Replace(MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Items[i], newItem);
+                    TimeLimitsTaskItemContext.Replace(MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Items[i], ItemList[i]);
                 }
             }
 
@@ -88,8 +87,7 @@ namespace SolbeTro
             {
                 for (int i = 0; i < AwardList.Count; i++)
                 {
-                    TimeLimitsAwardContext award = AwardList[i];
-                    TimeLimitsAwardContext.ReplaceAward(MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Awards[i], award);
+                    TimeLimitsAwardContext.ReplaceAward(MonoSingletonBase<ContextMgr>.Instance.TimeLimitsTask.Awards[i], AwardList[i]);
                 }
             }
         }
@@ -97,12 +95,12 @@ namespace SolbeTro
         /// <param name="content">ID，数量，图标[1|1|1]</param>
         public static TimeLimitsAwardItemContext GetAwardContext(string content, char split = '|')
         {
-            var dic2 = Singleton<ConfigData>.Instance.ItemConfig;
-            string[] listStr = content.Split(split);
+            var itemConfig = Singleton<ConfigData>.Instance.ItemConfig;
+            string[] parts = content.Split(split);
             TimeLimitsAwardItemContext awardItemContext = new TimeLimitsAwardItemContext();
-            awardItemContext.id = listStr[0];
-            awardItemContext.count = ExtensionTool.ToInt(listStr[1]);
-            awardItemContext.icon2Id = ExtensionTool.ToInt(listStr[2]);
+            awardItemContext.id = parts[0];
+            awardItemContext.count = ExtensionTool.ToInt(parts[1]);
+            awardItemContext.icon2Id = ExtensionTool.ToInt(parts[2]);
             if (awardItemContext.id == "0")
             {
                 awardItemContext.icon = null;
@@ -112,11 +110,11 @@ namespace SolbeTro
                 //如果icon2Id不等于id就是碎片
                 if (awardItemContext.icon2Id != ExtensionTool.ToInt(awardItemContext.id))
                 {
-                    awardItemContext.icon = ImageLoad.Instance.NewSprite(dic2[awardItemContext.icon2Id]["Icon"]);
+                    awardItemContext.icon = ImageLoad.Instance.NewSprite(itemConfig[awardItemContext.icon2Id]["Icon"]);
                 }
                 else
                 {
-                    awardItemContext.icon = ImageLoad.Instance.NewSprite(dic2[ExtensionTool.ToInt(awardItemContext.id)]["Icon"]);
+                    awardItemContext.icon = ImageLoad.Instance.NewSprite(itemConfig[ExtensionTool.ToInt(awardItemContext.id)]["Icon"]);
                 }
             }
 
@@ -158,18 +156,18 @@ namespace SolbeTro
         /// </summary>
         public AwardsContext GetAwards(string content, char split = '|')
         {
-            var dic1 = Singleton<ConfigData>.Instance.ItemConfig;
-            var dic2 = Singleton<DBMgr>.Instance.GetConfigDic("Item");
-            string[] listStr = content.Split(split);
+            var itemConfig = Singleton<ConfigData>.Instance.ItemConfig;
+            var itemTable = Singleton<DBMgr>.Instance.GetConfigDic("Item");
+            string[] parts = content.Split(split);
             AwardsContext award = new AwardsContext();
-            if ((award.itemId = listStr[0].ToInt()) == 0)
+            if ((award.itemId = parts[0].ToInt()) == 0)
             {
                 return null;
             }
-            award.itemCount = listStr[1].ToInt();
-            award.itemDesc = dic2[award.itemId]["Name"] + "X" + award.itemCount;
-            award.itemIconId = listStr[2].ToInt();
-            award.itemIcon = ImageLoad.Instance.NewSprite(dic1[award.itemIconId]["Icon"]);
+            award.itemCount = parts[1].ToInt();
+            award.itemDesc = itemTable[award.itemId]["Name"] + "X" + award.itemCount;
+            award.itemIconId = parts[2].ToInt();
+            award.itemIcon = ImageLoad.Instance.NewSprite(itemConfig[award.itemIconId]["Icon"]);
             return award;
         }
     }

@@ -34,7 +34,7 @@ namespace SolbeTro
         {
             // Destroys rewards spawned for the previous tab before spawning this one.
             ClearItems();
-            var dic1 = Singleton<DBMgr>.Instance.GetConfigDic("Item");
+            var itemTable = Singleton<DBMgr>.Instance.GetConfigDic("Item");
 
             taskItem = itemContext;
             taskAward = awardContext;
@@ -53,7 +53,7 @@ namespace SolbeTro
             }
 
             List<Sprite> iconList = new List<Sprite>();
-            List<string> strList = new List<string>();
+            List<string> descList = new List<string>();
             List<string> iconIdList = new List<string>();
             List<int> numList = new List<int>();
             // A slot shows only when it has a nonzero id and a nonzero count; award1 to award3
@@ -61,25 +61,23 @@ namespace SolbeTro
             if (itemContext.award1.id != "0" && itemContext.award1.count != 0)
             {
                 iconList.Add(itemContext.award1.icon);
-                strList.Add(dic1[itemContext.award1.id.ToInt()]["Name"] + "x" + itemContext.award1.count);
+                descList.Add(itemTable[itemContext.award1.id.ToInt()]["Name"] + "x" + itemContext.award1.count);
                 numList.Add(itemContext.award1.count);
             }
             if (itemContext.award2.id != "0" && itemContext.award2.count != 0)
             {
                 iconList.Add(itemContext.award2.icon);
-                strList.Add(dic1[itemContext.award2.id.ToInt()]["Name"] + "x" + itemContext.award2.count);
+                descList.Add(itemTable[itemContext.award2.id.ToInt()]["Name"] + "x" + itemContext.award2.count);
                 numList.Add(itemContext.award2.count);
             }
             if (itemContext.award3.id != "0" && itemContext.award3.count != 0)
             {
                 iconList.Add(itemContext.award3.icon);
-                strList.Add(dic1[itemContext.award3.id.ToInt()]["Name"] + "x" + itemContext.award3.count);
+                descList.Add(itemTable[itemContext.award3.id.ToInt()]["Name"] + "x" + itemContext.award3.count);
                 numList.Add(itemContext.award3.count);
             }
 
-            var desc = itemContext.taskDesc;
-            var target = itemContext.taskTaget;
-            var taskTips = desc.Replace("X", target.ToString());
+            var taskTips = itemContext.taskDesc.Replace("X", itemContext.taskTaget.ToString());
 
             taskItem.timeLimitsTaskState = itemContext.timeLimitsTaskState;
 
@@ -87,13 +85,13 @@ namespace SolbeTro
             {
                 // Clones the inactive template under the same parent and activates the clone, so
                 // the template itself stays hidden.
-                GameObject go = GameObject.Instantiate(giftItem) as GameObject;
+                GameObject go = GameObject.Instantiate(giftItem);
                 go.transform.SetParent(giftItem.transform.parent);
                 go.transform.localPosition = Vector3.zero;
                 go.transform.eulerAngles = Vector3.zero;
                 go.transform.localScale = Vector3.one;
                 go.transform.FindChild("Icon").GetComponent<Image>().sprite = iconList[i];
-                go.transform.FindChild("Desc").GetComponent<Text>().text = strList[i];
+                go.transform.FindChild("Desc").GetComponent<Text>().text = descList[i];
                 go.SetActive(true);
                 itemList.Add(go);
             }

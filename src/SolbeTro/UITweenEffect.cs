@@ -80,9 +80,6 @@ namespace SolbeTro
             // using infinite loops.
             TweenParams tweenParams = new TweenParams().SetEase(info.easeType).SetLoops(999, LoopType.Yoyo);
 
-            Vector3 startV = info.startValue;
-            Vector3 endV = info.endValue;
-
             tweenParams.SetRelative(info.relative);
             switch (info.type)
             {
@@ -96,11 +93,11 @@ namespace SolbeTro
                         // object is.
                         if (!info.relative)
                         {
-                            info.objs[j].transform.localPosition = startV;
+                            info.objs[j].transform.localPosition = info.startValue;
                         }
                         // The start is set as a local position, but DOMove targets world space, so
                         // endValue is a world position.
-                        info.objs[j].transform.DOMove(endV, info.duration).SetAs(tweenParams);
+                        info.objs[j].transform.DOMove(info.endValue, info.duration).SetAs(tweenParams);
                     }
                     break;
                 case AnimationType.Rotate:
@@ -110,7 +107,7 @@ namespace SolbeTro
                     {
                         if (!info.relative)
                         {
-                            info.objs[j].transform.localScale = startV;
+                            info.objs[j].transform.localScale = info.startValue;
                         }
                         info.objs[j].transform.DOScale(info.endValue, info.duration).SetAs(tweenParams);
                     }

@@ -59,14 +59,14 @@ namespace SolbeTro
             }
             Winss[page].Show();
 
-            var context = Winss[page].GetComponent<ContextHolder>();
-            if (context != null)
+            var holder = Winss[page].GetComponent<ContextHolder>();
+            if (holder != null)
             {
-                var con = context.Context as Context;
+                var context = holder.Context as Context;
                 // Data and action are passed only when the window carries a ContextHolder whose
                 // context is a Context; otherwise the window just opens.
-                if (con != null)
-                    con.Update(obj, act);
+                if (context != null)
+                    context.Update(obj, act);
             }
         }
 
